@@ -1,0 +1,10 @@
+namespace ZendaRa.StrategyGameKit
+{
+    // 角色类型
+    public enum CharacterType
+    {
+        Soldier,
+        Hero,
+        Base,
+    }
+}
