@@ -141,6 +141,11 @@ namespace ZendaRa.StrategyGameKit
         public float recoilTime;
 
         public bool groundRemain;
+
+        public ProjectileData Clone()
+        {
+            return (ProjectileData)MemberwiseClone();
+        }
     }
 
 }

@@ -6,6 +6,7 @@ namespace ZendaRa.StrategyGameKit
     {
         Team_1,
         Team_2,
+        Player, Opponent,
 
         ENEMY,
         NPC,
