@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using ZendaRa.StrategyGameKit;
 
 public class SceneHelpersTests : GameTest
 {
@@ -112,6 +113,51 @@ public class SceneHelpersTests : GameTest
         var rt = camera.GetComponent<Camera>().targetTexture;
         Assert.Same(DontDestory.Instance.rt, rt);
         Assert.Equal((512, 512, 24), (rt.width, rt.height, rt.depth));
+    }
+
+    [Fact]
+    public void CharacterLog_ShowsItsCharactersStateEachFrameFlippedForOpponents()
+    {
+        StartFramework();
+        var loader = new GameObject("FightSceneManager").AddComponent<CharacterLoader>();
+        loader.groundBornPosition = new[] { new Vector3(8, Character.GROUND_Y, 0) };
+        loader.skyBornPosition = new[] { new Vector3(8, 2, 0) };
+        loader.Init("1");
+        var hero = loader.GeneratePlayer(new Vector3(-8, Character.GROUND_Y, 0));
+        loader.StartCoroutine(loader.CallOpponent());
+        EngineHost.Step();
+        var opponent = Assert.Single(loader.OpponentTeamList);
+        var logs = new[] { hero, opponent }.Select(c =>
+        {
+            var log = new GameObject("Log");
+            log.transform.SetParent(c.transform);
+            log.AddComponent<TextMesh>();
+            return log.AddComponent<CharacterLog>();
+        }).ToArray();
+        EngineHost.Step();
+
+        Assert.Equal(new[] { "IDLE\n", "WALK\n" }, logs.Select(l => l.GetComponent<TextMesh>().text));
+        Assert.Equal(new[] { Vector3.one, new Vector3(-1, 1, 1) }, logs.Select(l => l.transform.localScale));
+        Assert.Equal(0.1f, logs[0].GetComponent<TextMesh>().characterSize);
+        opponent.Hurt(opponent.Hp);
+        EngineHost.Step();
+        Assert.Equal("DEAD\n", logs[1].GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void DeathPartcileSelector_TintsTheParticlesByTeam()
+    {
+        var particle = new GameObject("DeathParticle");
+        var system = particle.AddComponent<ParticleSystem>();
+        var selector = particle.AddComponent<DeathPartcileSelector>();
+        EngineHost.Step();
+
+        selector.SetTeamType(TeamType.Opponent);
+        Assert.Equal(Color.white, system.main.startColor.color);
+        selector.SetTeamType(TeamType.Player);
+        Assert.Equal(Color.black, system.main.startColor.color);
+        selector.SetTeamType(TeamType.Opponent);
+        Assert.Equal(Color.white, system.main.startColor.color);
     }
 
     class Near : IEqualityComparer<float>
