@@ -2,47 +2,46 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Events
+namespace UnityEngine.Events;
+
+public delegate void UnityAction();
+public delegate void UnityAction<T0>(T0 arg0);
+public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+[Serializable]
+public abstract class UnityEventBase
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    // Calls wired in a prefab (the inspector's); RemoveAllListeners leaves them.
+    internal readonly List<Action<object>> persistent = new List<Action<object>>();
+    public int GetPersistentEventCount() => persistent.Count;
+    internal void AddPersistent(Action<object> call) => persistent.Add(call);
+    protected void InvokePersistent(object arg) { foreach (var p in persistent.ToArray()) p(arg); }
+}
 
-    [Serializable]
-    public abstract class UnityEventBase
+[Serializable]
+public class UnityEvent : UnityEventBase
+{
+    readonly List<UnityAction> calls = new List<UnityAction>();
+    public void AddListener(UnityAction call) => calls.Add(call);
+    public void RemoveListener(UnityAction call) => calls.Remove(call);
+    public void RemoveAllListeners() => calls.Clear();
+    public void Invoke()
     {
-        // Calls wired in a prefab (the inspector's); RemoveAllListeners leaves them.
-        internal readonly List<Action<object>> persistent = new List<Action<object>>();
-        public int GetPersistentEventCount() => persistent.Count;
-        internal void AddPersistent(Action<object> call) => persistent.Add(call);
-        protected void InvokePersistent(object arg) { foreach (var p in persistent.ToArray()) p(arg); }
+        InvokePersistent(null);
+        foreach (var c in calls.ToArray()) c();
     }
+}
 
-    [Serializable]
-    public class UnityEvent : UnityEventBase
+[Serializable]
+public class UnityEvent<T0> : UnityEventBase
+{
+    readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+    public void AddListener(UnityAction<T0> call) => calls.Add(call);
+    public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
+    public void RemoveAllListeners() => calls.Clear();
+    public void Invoke(T0 arg0)
     {
-        readonly List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public void Invoke()
-        {
-            InvokePersistent(null);
-            foreach (var c in calls.ToArray()) c();
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(arg0);
-            foreach (var c in calls.ToArray()) c(arg0);
-        }
+        InvokePersistent(arg0);
+        foreach (var c in calls.ToArray()) c(arg0);
     }
 }

@@ -3,174 +3,159 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Object
 {
-    public class Object
+    static int nextId;
+    readonly int id = ++nextId;
+    internal bool destroyed;
+    string _name = "";
+    public virtual string name { get => _name; set => _name = value ?? ""; }
+    public int GetInstanceID() => id;
+
+    static bool Dead(Object o) => o is null || o.destroyed;
+    public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
+    public static bool operator !=(Object a, Object b) => !(a == b);
+    public static implicit operator bool(Object o) => !Dead(o);
+    public override bool Equals(object o) => o is Object u ? this == u : o is null && destroyed;
+    public override int GetHashCode() => id;
+    public override string ToString() => $"{name} ({GetType().FullName})";
+
+    public static void Destroy(Object obj) => Destroy(obj, 0f);
+    public static void Destroy(Object obj, float t) { if (!Dead(obj)) Scene.MarkDestroy(obj, t); }
+    public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Scene.DestroyNow(obj); }
+    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
+    public static void DontDestroyOnLoad(Object obj)
     {
-        static int nextId;
-        int id = ++nextId;
-        internal bool destroyed;
-        string _name = "";
-        public virtual string name { get => _name; set => _name = value ?? ""; }
-        public int GetInstanceID() => id;
-        internal Object RawClone() { var o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
-        public HideFlags hideFlags { get; set; }
-
-        static bool Dead(Object o) => o is null || o.destroyed;
-        public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
-        public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !Dead(o);
-        public override bool Equals(object o) => o is Object u ? this == u : o is null && destroyed;
-        public override int GetHashCode() => id;
-        public override string ToString() => $"{name} ({GetType().FullName})";
-
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) { if (!Dead(obj)) Scene.MarkDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Scene.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go is not null) go.transform.root.gameObject.keep = true;
-        }
-
-        public static Object Instantiate(Object original) => Scene.Instantiate(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Scene.Instantiate(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => Scene.Instantiate(original, parent, worldPositionStays, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Scene.Instantiate(original, null, false, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Scene.Instantiate(original, parent, false, (position, rotation));
-        public static T Instantiate<T>(T original) where T : Object => (T)Scene.Instantiate(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Scene.Instantiate(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Scene.Instantiate(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, (position, rotation));
-
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type t) => Scene.FindObjects(t).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => Scene.FindObjects(typeof(T)).Cast<T>().ToArray();
+        var go = obj as GameObject ?? (obj as Component)?.gameObject;
+        if (go is not null) go.transform.root.gameObject.keep = true;
     }
 
-    [Flags] public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
+    // A new copy built from the prefab definition of the original (a prefab, a component on one, or a live object built from one).
+    public static T Instantiate<T>(T original) where T : Object => (T)Scene.Instantiate(original, null, false, null);
+    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, null);
+    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Scene.Instantiate(original, parent, worldPositionStays, null);
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Scene.Instantiate(original, null, false, (position, rotation));
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, (position, rotation));
 
-    public sealed class GameObject : Object
+    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+    public static Object FindObjectOfType(Type t) => Scene.FindObjects(t).FirstOrDefault();
+}
+
+public sealed class GameObject : Object
+{
+    internal readonly List<Component> comps = new List<Component>();
+    internal bool active = true, inScene, keep, dying;
+    internal PrefabDef def;      // prefab definition this object was built from
+    internal string defPath;     // its path inside that definition
+    public Transform transform { get; private set; }
+    public string tag { get; set; } = "Untagged";
+    public int layer { get; set; }
+    public GameObject gameObject => this;
+
+    public GameObject() : this("New Game Object") { }
+    public GameObject(string name) : this(name, true) { }
+    public GameObject(string name, params Type[] components) : this(name, true)
     {
-        internal readonly List<Component> comps = new List<Component>();
-        internal bool active = true, inScene, keep, dying;
-        internal PrefabDef def;      // prefab definition this object was built from
-        internal string defPath;     // its path inside that definition
-        public Transform transform { get; private set; }
-        public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-        public GameObject gameObject => this;
-
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-        internal GameObject(string name, bool inScene)
-        {
-            this.name = name;
-            transform = new Transform { go = this };
-            comps.Add(transform);
-            if (inScene) { this.inScene = true; Scene.objects.Add(this); }
-        }
-
-        public bool activeSelf => active;
-        public bool activeInHierarchy => inScene && !destroyed && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
-        public UnityEngine.SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
-        public bool CompareTag(string t) => tag == t;
-
-        public void SetActive(bool value)
-        {
-            if (active == value) return;
-            active = value;
-            if (inScene) Scene.Refresh(this);
-        }
-
-        public Component GetComponent(Type t) { foreach (var c in comps) if (!c.destroyed && t.IsInstanceOfType(c)) return c; return null; }
-        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => comps.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-        public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
-        public T[] GetComponents<T>() => comps.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        public Component[] GetComponents(Type t) => comps.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type t) => Walk(false).Select(g => g.GetComponent(t)).FirstOrDefault(c => c is not null);
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => Walk(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t is not null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
-        // This object and its descendants (only active ones unless includeInactive; templates count as active).
-        internal IEnumerable<GameObject> Walk(bool includeInactive)
-        {
-            if (!includeInactive && !(inScene ? activeInHierarchy : active)) yield break;
-            yield return this;
-            foreach (var ch in transform.children.ToArray())
-                foreach (var g in ch.gameObject.Walk(includeInactive)) yield return g;
-        }
-
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type t)
-        {
-            var c = Scene.AddComponentRaw(this, t);
-            if (inScene) Scene.Refresh(this);
-            return c;
-        }
-
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.Split('/', StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length == 0) return null;
-            foreach (var g in Scene.objects.ToArray())
-            {
-                if (g.destroyed || !g.activeInHierarchy || g.name != parts[^1]) continue;
-                var t = g.transform; bool ok = true;
-                for (int i = parts.Length - 2; i >= 0 && ok; i--) { t = t.parent; ok = t is not null && t.name == parts[i]; }
-                if (ok && (!name.StartsWith("/") || t.parent is null)) return g;
-            }
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Scene.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
-        public void SendMessage(string method) { foreach (var c in comps.ToArray()) if (c is MonoBehaviour m && !m.destroyed) Scene.Call(m, method); }
+        foreach (var t in components) AddComponent(t);
+    }
+    internal GameObject(string name, bool inScene)
+    {
+        this.name = name;
+        transform = new Transform { go = this };
+        comps.Add(transform);
+        if (inScene) { this.inScene = true; Scene.objects.Add(this); }
     }
 
-    public class Component : Object
+    public bool activeSelf => active;
+    public bool activeInHierarchy => inScene && !destroyed && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+    public bool CompareTag(string t) => tag == t;
+
+    public void SetActive(bool value)
     {
-        internal GameObject go;
-        internal bool awoken, onEnabled, started;
-        public GameObject gameObject => go;
-        public Transform transform => go?.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
-        public override string name { get => go?.name ?? ""; set => go.name = value; }
-        public bool CompareTag(string t) => go.tag == t;
-        public Component GetComponent(Type t) => go.GetComponent(t);
-        public T GetComponent<T>() => go.GetComponent<T>();
-        public bool TryGetComponent<T>(out T c) => go.TryGetComponent(out c);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string method) => go.SendMessage(method);
+        if (active == value) return;
+        active = value;
+        if (inScene) Scene.Refresh(this);
     }
 
-    public class Behaviour : Component
+    public Component GetComponent(Type t) { foreach (var c in comps) if (!c.destroyed && t.IsInstanceOfType(c)) return c; return null; }
+    public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+    public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
+    public T[] GetComponents<T>() => comps.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+    public Component[] GetComponents(Type t) => comps.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
+    public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+    public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+    public Component GetComponentInChildren(Type t) => Walk(false).Select(g => g.GetComponent(t)).FirstOrDefault(c => c is not null);
+    public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+    public T[] GetComponentsInChildren<T>(bool includeInactive) => Walk(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
+    public T GetComponentInParent<T>()
     {
-        bool _enabled = true;
-        public bool enabled
-        {
-            get => _enabled;
-            set { if (_enabled == value) return; _enabled = value; if (go is not null && go.inScene) Scene.RefreshComponent(this); }
-        }
-        public bool isActiveAndEnabled => _enabled && go is not null && go.activeInHierarchy;
+        for (var t = transform; t is not null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+        return default;
     }
+    // This object and its descendants (only active ones unless includeInactive; templates count as active).
+    internal IEnumerable<GameObject> Walk(bool includeInactive)
+    {
+        if (!includeInactive && !(inScene ? activeInHierarchy : active)) yield break;
+        yield return this;
+        foreach (var ch in transform.children.ToArray())
+            foreach (var g in ch.gameObject.Walk(includeInactive)) yield return g;
+    }
+
+    public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+    public Component AddComponent(Type t)
+    {
+        var c = Scene.AddComponentRaw(this, t);
+        if (inScene) Scene.Refresh(this);
+        return c;
+    }
+
+    public static GameObject Find(string name)
+    {
+        string[] parts = name.Split('/', StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return null;
+        foreach (var g in Scene.objects.ToArray())
+        {
+            if (g.destroyed || !g.activeInHierarchy || g.name != parts[^1]) continue;
+            var t = g.transform; bool ok = true;
+            for (int i = parts.Length - 2; i >= 0 && ok; i--) { t = t.parent; ok = t is not null && t.name == parts[i]; }
+            if (ok && (!name.StartsWith("/") || t.parent is null)) return g;
+        }
+        return null;
+    }
+    public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+    public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
+    public static GameObject[] FindGameObjectsWithTag(string tag) => Scene.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+}
+
+public class Component : Object
+{
+    internal GameObject go;
+    internal bool awoken, onEnabled, started;
+    public GameObject gameObject => go;
+    public Transform transform => go?.transform;
+    public string tag { get => go.tag; set => go.tag = value; }
+    public override string name { get => go?.name ?? ""; set => go.name = value; }
+    public bool CompareTag(string t) => go.tag == t;
+    public Component GetComponent(Type t) => go.GetComponent(t);
+    public T GetComponent<T>() => go.GetComponent<T>();
+    public bool TryGetComponent<T>(out T c) => go.TryGetComponent(out c);
+    public T[] GetComponents<T>() => go.GetComponents<T>();
+    public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+    public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
+    public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
+    public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+    public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+}
+
+public class Behaviour : Component
+{
+    bool _enabled = true;
+    public bool enabled
+    {
+        get => _enabled;
+        set { if (_enabled == value) return; _enabled = value; if (go is not null && go.inScene) Scene.RefreshComponent(this); }
+    }
+    public bool isActiveAndEnabled => _enabled && go is not null && go.activeInHierarchy;
 }

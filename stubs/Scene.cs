@@ -5,201 +5,195 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+internal static class Scene
 {
-    internal static class Scene
+    internal static readonly List<GameObject> objects = new List<GameObject>();
+    internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+    internal static readonly List<Pending> invokes = new List<Pending>();
+    internal static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
+    internal static bool inFrame;
+
+    internal sealed class Pending
     {
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Pending> invokes = new List<Pending>();
-        internal static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
-        internal static bool inFrame;
+        internal readonly MonoBehaviour target; internal readonly string method; internal double at; internal readonly float rate; internal readonly int frame;
+        internal Pending(MonoBehaviour t, string m, double at, float rate, int frame) { target = t; method = m; this.at = at; this.rate = rate; this.frame = frame; }
+    }
 
-        internal sealed class Pending
+    // ---- messages ----
+    static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+    internal static MethodInfo FindMethod(Type t, string name)
+    {
+        if (methods.TryGetValue((t, name), out var m)) return m;
+        for (var k = t; m is null && k is not null && k != typeof(MonoBehaviour) && k != typeof(object); k = k.BaseType)
+            m = k.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+        return methods[(t, name)] = m;
+    }
+    internal static void Call(MonoBehaviour b, string name)
+    {
+        var m = FindMethod(b.GetType(), name);
+        if (m is null) return;
+        object r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
+        if (r is IEnumerator e && b.gameObject.activeInHierarchy) b.StartCoroutine(e);
+    }
+
+    // Brings the messages of an object and its children up to date with their active/enabled state.
+    internal static void Refresh(GameObject g)
+    {
+        if (g.destroyed || !g.inScene) return;
+        foreach (var c in g.comps.ToArray()) RefreshComponent(c);
+        foreach (var ch in g.transform.children.ToArray()) Refresh(ch.gameObject);
+    }
+    internal static void RefreshComponent(Component c)
+    {
+        if (c.destroyed || c is not MonoBehaviour m || !c.go.inScene) return;
+        if (c.go.activeInHierarchy && !m.awoken)
         {
-            internal readonly MonoBehaviour target; internal readonly string method; internal double at; internal readonly float rate; internal readonly int frame;
-            internal Pending(MonoBehaviour t, string m, double at, float rate, int frame) { target = t; method = m; this.at = at; this.rate = rate; this.frame = frame; }
+            m.awoken = true;
+            Call(m, "Awake");
+            if (m.destroyed) return;
         }
+        bool want = m.enabled && c.go.activeInHierarchy;
+        if (want && !m.onEnabled) { m.onEnabled = true; Call(m, "OnEnable"); }
+        else if (!want && m.onEnabled) { m.onEnabled = false; Call(m, "OnDisable"); }
+        if (!c.go.activeInHierarchy) m.StopAllCoroutines();
+    }
 
-        // ---- messages ----
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        internal static MethodInfo FindMethod(Type t, string name)
-        {
-            if (methods.TryGetValue((t, name), out var m)) return m;
-            for (var k = t; m is null && k is not null && k != typeof(MonoBehaviour) && k != typeof(object); k = k.BaseType)
-                m = k.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            return methods[(t, name)] = m;
-        }
-        internal static void Call(MonoBehaviour b, string name)
-        {
-            var m = FindMethod(b.GetType(), name);
-            if (m is null) return;
-            object r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
-            if (r is IEnumerator e && b.gameObject.activeInHierarchy) b.StartCoroutine(e);
-        }
+    internal static Component AddComponentRaw(GameObject g, Type t)
+    {
+        if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) throw new ArgumentException($"{t.Name} is not a component type");
+        if (t == typeof(Transform)) return g.transform;
+        foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
+            foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                if (rt is not null && g.GetComponent(rt) is null) AddComponentRaw(g, rt);
+        var c = (Component)Activator.CreateInstance(t, true);
+        c.go = g;
+        g.comps.Add(c);
+        return c;
+    }
 
-        // Brings the messages of an object and its children up to date with their active/enabled state.
-        internal static void Refresh(GameObject g)
-        {
-            if (g.destroyed || !g.inScene) return;
-            foreach (var c in g.comps.ToArray()) RefreshComponent(c);
-            foreach (var ch in g.transform.children.ToArray()) Refresh(ch.gameObject);
-        }
-        internal static void RefreshComponent(Component c)
-        {
-            if (c.destroyed || c is not MonoBehaviour m || !c.go.inScene) return;
-            if (c.go.activeInHierarchy && !m.awoken)
-            {
-                m.awoken = true;
-                Call(m, "Awake");
-                if (m.destroyed) return;
-            }
-            bool want = m.enabled && c.go.activeInHierarchy;
-            if (want && !m.onEnabled) { m.onEnabled = true; Call(m, "OnEnable"); }
-            else if (!want && m.onEnabled) { m.onEnabled = false; Call(m, "OnDisable"); }
-            if (!c.go.activeInHierarchy) m.StopAllCoroutines();
-        }
+    // ---- destruction ----
+    internal static void MarkDestroy(Object o, float t) => doomed.Add((o, Time.timeD + t));
 
-        internal static Component AddComponentRaw(GameObject g, Type t)
+    internal static void DestroyNow(Object o)
+    {
+        if (o.destroyed) return;
+        switch (o)
         {
-            if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) throw new ArgumentException($"{t.Name} is not a component type");
-            if (t == typeof(Transform)) return g.transform;
-            foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (rt is not null && g.GetComponent(rt) is null) AddComponentRaw(g, rt);
-            var c = (Component)Activator.CreateInstance(t, true);
-            c.go = g;
-            g.comps.Add(c);
-            return c;
-        }
-
-        // ---- destruction ----
-        internal static void MarkDestroy(Object o, float t) => doomed.Add((o, Time.timeD + t));
-
-        internal static void DestroyNow(Object o)
-        {
-            if (o.destroyed) return;
-            switch (o)
-            {
-                case Transform t: Debug.LogError("Destroying the transform component is not allowed."); return;
-                case GameObject g:
-                    if (g.dying) return;
-                    var all = g.Walk(true).ToList();
-                    foreach (var x in all) x.dying = true;
-                    var behaviours = all.SelectMany(x => x.comps.OfType<MonoBehaviour>()).ToList();
-                    foreach (var b in behaviours) b.StopAllCoroutines();
-                    foreach (var b in behaviours) if (!b.destroyed && b.onEnabled) { b.onEnabled = false; Call(b, "OnDisable"); }
-                    foreach (var b in behaviours) if (!b.destroyed && b.awoken) Call(b, "OnDestroy");
-                    g.transform.parent?.children.Remove(g.transform);
-                    foreach (var x in all) { x.destroyed = true; foreach (var c in x.comps) c.destroyed = true; }
-                    objects.RemoveAll(x => x.destroyed);
-                    return;
-                case Component c:
-                    if (c is MonoBehaviour m)
-                    {
-                        m.StopAllCoroutines();
-                        if (m.onEnabled) { m.onEnabled = false; Call(m, "OnDisable"); }
-                        if (m.awoken && !m.destroyed) Call(m, "OnDestroy");
-                    }
-                    c.destroyed = true;
-                    c.go?.comps.Remove(c);
-                    return;
-                default: o.destroyed = true; return;
-            }
-        }
-
-        internal static void ProcessDestroys()
-        {
-            var due = doomed.Where(d => d.at <= Time.timeD + 1e-6).ToList();
-            doomed.RemoveAll(d => d.at <= Time.timeD + 1e-6);
-            foreach (var d in due) DestroyNow(d.obj);
-        }
-
-        // Silently drops everything (EngineHost.Reset).
-        internal static void Clear()
-        {
-            foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-        }
-
-        // ---- instantiation ----
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
-        {
-            if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-            var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src is null)
-            {
-                if (original is ScriptableObject so) { var copy = so.Clone(); copy.name = so.name + "(Clone)"; return copy; }
-                throw new NotSupportedException($"Instantiate of {original.GetType().Name} is not supported by the stand-in");
-            }
-            GameObject built = src.def is not null ? Prefabs.Build(src.def, src.defPath, false, src.inScene ? src.transform.root.gameObject : null)
-                : Cloner.Clone(src);
-            built.name = src.name + "(Clone)";
-            var bt = built.transform;
-            bt.localPosition = src.transform.position; bt.localRotation = src.transform.rotation; bt.localScale = src.transform.localScale;
-            if (parent is not null) bt.SetParent(parent, worldStays);
-            if (at is not null) { built.transform.position = at.Value.pos; built.transform.rotation = at.Value.rot; }
-            foreach (var g in built.Walk(true)) { g.inScene = true; objects.Add(g); }
-            Refresh(built);
-            if (original is Component oc)
-            {
-                var same = src.comps.Where(c => c.GetType() == oc.GetType()).ToList();
-                return built.comps.Where(c => c.GetType() == oc.GetType()).ElementAtOrDefault(same.IndexOf(oc));
-            }
-            return built;
-        }
-
-        internal static IEnumerable<Object> FindObjects(Type t)
-        {
-            foreach (var g in objects.ToArray())
-            {
-                if (g.destroyed || !g.activeInHierarchy) continue;
-                if (t.IsInstanceOfType(g)) yield return g;
-                foreach (var c in g.comps.ToArray()) if (!c.destroyed && t.IsInstanceOfType(c)) yield return c;
-            }
-        }
-
-        // ---- one frame ----
-        internal static List<MonoBehaviour> Behaviours() =>
-            objects.ToArray().SelectMany(g => g.comps.ToArray()).OfType<MonoBehaviour>().ToList();
-
-        internal static void Frame()
-        {
-            inFrame = true;
-            try
-            {
-                Time.Advance(EngineHost.FrameDuration);
-                var list = Behaviours();
-                foreach (var b in list)
-                    if (!b.destroyed && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
-                foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "Update");
-                RunCoroutines(false);
-                foreach (var p in invokes.ToArray())
+            case Transform t: Debug.LogError("Destroying the transform component is not allowed."); return;
+            case GameObject g:
+                if (g.dying) return;
+                var all = g.Walk(true).ToList();
+                foreach (var x in all) x.dying = true;
+                var behaviours = all.SelectMany(x => x.comps.OfType<MonoBehaviour>()).ToList();
+                foreach (var b in behaviours) b.StopAllCoroutines();
+                foreach (var b in behaviours) if (!b.destroyed && b.onEnabled) { b.onEnabled = false; Call(b, "OnDisable"); }
+                foreach (var b in behaviours) if (!b.destroyed && b.awoken) Call(b, "OnDestroy");
+                g.transform.parent?.children.Remove(g.transform);
+                foreach (var x in all) { x.destroyed = true; foreach (var c in x.comps) c.destroyed = true; }
+                objects.RemoveAll(x => x.destroyed);
+                return;
+            case Component c:
+                if (c is MonoBehaviour m)
                 {
-                    if (p.target.destroyed) { invokes.Remove(p); continue; }
-                    if (p.frame >= Time.frameCount || p.at > Time.timeD + 1e-6) continue;
-                    if (p.rate < 0) invokes.Remove(p); else p.at += Math.Max(p.rate, 1e-4);
-                    if (p.target.isActiveAndEnabled || p.rate < 0) Call(p.target, p.method);
+                    m.StopAllCoroutines();
+                    if (m.onEnabled) { m.onEnabled = false; Call(m, "OnDisable"); }
+                    if (m.awoken && !m.destroyed) Call(m, "OnDestroy");
                 }
-                DG.Tweening.Tween.TickAll();
-                foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
-                GUI.Labels.Clear();
-                foreach (var b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Call(b, "OnGUI");
-                RunCoroutines(true);
-                ProcessDestroys();
-                coroutines.RemoveAll(c => c.done);
-            }
-            finally { inFrame = false; }
+                c.destroyed = true;
+                c.go?.comps.Remove(c);
+                return;
+            default: o.destroyed = true; return;
         }
+    }
 
-        static void RunCoroutines(bool endOfFrame)
+    internal static void ProcessDestroys()
+    {
+        var due = doomed.Where(d => d.at <= Time.timeD + 1e-6).ToList();
+        doomed.RemoveAll(d => d.at <= Time.timeD + 1e-6);
+        foreach (var d in due) DestroyNow(d.obj);
+    }
+
+    // Silently drops everything (EngineHost.Reset).
+    internal static void Clear()
+    {
+        foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
+        objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
+    }
+
+    // ---- instantiation ----
+    internal static Object Instantiate(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
+    {
+        if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
+        var src = original as GameObject ?? (original as Component)?.gameObject;
+        if (src?.def is null) throw new NotSupportedException("Instantiate: only a prefab or an object built from one can be copied");
+        var built = Prefabs.Build(src.def, src.defPath, false, src.inScene ? src.transform.root.gameObject : null);
+        built.name = src.name + "(Clone)";
+        var bt = built.transform;
+        bt.localPosition = src.transform.position; bt.localRotation = src.transform.rotation; bt.localScale = src.transform.localScale;
+        if (parent is not null) bt.SetParent(parent, worldStays);
+        if (at is not null) { built.transform.position = at.Value.pos; built.transform.rotation = at.Value.rot; }
+        foreach (var g in built.Walk(true)) { g.inScene = true; objects.Add(g); }
+        Refresh(built);
+        if (original is Component oc)
         {
-            foreach (var co in coroutines.ToArray())
+            var same = src.comps.Where(c => c.GetType() == oc.GetType()).ToList();
+            return built.comps.Where(c => c.GetType() == oc.GetType()).ElementAtOrDefault(same.IndexOf(oc));
+        }
+        return built;
+    }
+
+    internal static IEnumerable<Object> FindObjects(Type t)
+    {
+        foreach (var g in objects.ToArray())
+        {
+            if (g.destroyed || !g.activeInHierarchy) continue;
+            if (t.IsInstanceOfType(g)) yield return g;
+            foreach (var c in g.comps.ToArray()) if (!c.destroyed && t.IsInstanceOfType(c)) yield return c;
+        }
+    }
+
+    // ---- one frame ----
+    internal static List<MonoBehaviour> Behaviours() =>
+        objects.ToArray().SelectMany(g => g.comps.ToArray()).OfType<MonoBehaviour>().ToList();
+
+    internal static void Frame()
+    {
+        inFrame = true;
+        try
+        {
+            Time.Advance(EngineHost.FrameDuration);
+            var list = Behaviours();
+            foreach (var b in list)
+                if (!b.destroyed && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+            foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "Update");
+            RunCoroutines(false);
+            foreach (var p in invokes.ToArray())
             {
-                if (co.done) continue;
-                if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.Stop(); continue; }
-                if (co.Ready(endOfFrame)) co.Advance();
+                if (p.target.destroyed) { invokes.Remove(p); continue; }
+                if (p.frame >= Time.frameCount || p.at > Time.timeD + 1e-6) continue;
+                if (p.rate < 0) invokes.Remove(p); else p.at += Math.Max(p.rate, 1e-4);
+                if (p.target.isActiveAndEnabled || p.rate < 0) Call(p.target, p.method);
             }
+            DG.Tweening.Tween.TickAll();
+            foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
+            GUI.Labels.Clear();
+            foreach (var b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Call(b, "OnGUI");
+            RunCoroutines(true);
+            ProcessDestroys();
+            coroutines.RemoveAll(c => c.done);
+        }
+        finally { inFrame = false; }
+    }
+
+    static void RunCoroutines(bool endOfFrame)
+    {
+        foreach (var co in coroutines.ToArray())
+        {
+            if (co.done) continue;
+            if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.Stop(); continue; }
+            if (co.Ready(endOfFrame)) co.Advance();
         }
     }
 }

@@ -3,98 +3,97 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum Space { World, Self }
+
+public class Transform : Component, IEnumerable
 {
-    public enum Space { World, Self }
+    internal readonly List<Transform> children = new List<Transform>();
+    Transform _parent;
+    public Vector3 localPosition { get; set; }
+    public Quaternion localRotation { get; set; } = Quaternion.identity;
+    public Vector3 localScale { get; set; } = Vector3.one;
 
-    public class Transform : Component, IEnumerable
+    public Transform parent { get => _parent; set => SetParent(value, true); }
+    public void SetParent(Transform p) => SetParent(p, true);
+    public void SetParent(Transform p, bool worldPositionStays)
     {
-        internal readonly List<Transform> children = new List<Transform>();
-        Transform _parent;
-        public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;
-
-        public Transform parent { get => _parent; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
-        public void SetParent(Transform p, bool worldPositionStays)
+        if (ReferenceEquals(p, _parent)) return;
+        for (var t = p; t is not null; t = t._parent)
+            if (ReferenceEquals(t, this)) throw new InvalidOperationException("Cannot parent a transform to its own child");
+        Vector3 pos = position; Quaternion rot = rotation; Vector3 sc = lossyScale;
+        _parent?.children.Remove(this);
+        _parent = p;
+        p?.children.Add(this);
+        if (worldPositionStays)
         {
-            if (ReferenceEquals(p, _parent)) return;
-            for (var t = p; t is not null; t = t._parent)
-                if (ReferenceEquals(t, this)) throw new InvalidOperationException("Cannot parent a transform to its own child");
-            Vector3 pos = position; Quaternion rot = rotation; Vector3 sc = lossyScale;
-            _parent?.children.Remove(this);
-            _parent = p;
-            p?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos; rotation = rot;
-                Vector3 ps = p is null ? Vector3.one : p.lossyScale;
-                localScale = new Vector3(Div(sc.x, ps.x), Div(sc.y, ps.y), Div(sc.z, ps.z));
-            }
-            if (go.inScene) Scene.Refresh(go);
+            position = pos; rotation = rot;
+            Vector3 ps = p is null ? Vector3.one : p.lossyScale;
+            localScale = new Vector3(Div(sc.x, ps.x), Div(sc.y, ps.y), Div(sc.z, ps.z));
         }
-        static float Div(float a, float b) => b == 0 ? a : a / b;
-
-        public Transform root { get { var t = this; while (t._parent is not null) t = t._parent; return t; } }
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-        public int GetSiblingIndex() => _parent is null ? 0 : _parent.children.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (_parent is null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Clamp(i, 0, _parent.children.Count), this); }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-        public bool IsChildOf(Transform p) { for (var t = this; t is not null; t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
-
-        // Relative path through children names, inactive children included.
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (var part in path.Split('/'))
-            {
-                Transform next = null;
-                foreach (var c in t.children) if (!c.go.destroyed && c.go.name == part) { next = c; break; }
-                if (next is null) return null;
-                t = next;
-            }
-            return t;
-        }
-        public Transform FindChild(string path) => Find(path);
-
-        public Vector3 position
-        {
-            get => _parent is null ? localPosition : _parent.position + localPosition;
-            set => localPosition = _parent is null ? value : value - _parent.position;
-        }
-        public Quaternion rotation
-        {
-            get => _parent is null ? localRotation : _parent.rotation * localRotation;
-            set => localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value;
-        }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
-        public Vector3 forward => rotation * Vector3.forward;
-        static Quaternion FromTo(Vector3 a, Vector3 b)
-        {
-            Vector3 ax = Vector3.Cross(a, b);
-            if (ax.sqrMagnitude < 1e-12f) ax = Vector3.forward;
-            return Quaternion.AngleAxis(Vector3.Angle(a, b), ax);
-        }
-        public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
-
-        public void Translate(Vector3 v) => Translate(v, Space.Self);
-        public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
-        public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        if (go.inScene) Scene.Refresh(go);
     }
+    static float Div(float a, float b) => b == 0 ? a : a / b;
+
+    public Transform root { get { var t = this; while (t._parent is not null) t = t._parent; return t; } }
+    public int childCount => children.Count;
+    public Transform GetChild(int i) => children[i];
+    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+    public int GetSiblingIndex() => _parent is null ? 0 : _parent.children.IndexOf(this);
+    public void SetSiblingIndex(int i) { if (_parent is null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Clamp(i, 0, _parent.children.Count), this); }
+    public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+    public void SetAsFirstSibling() => SetSiblingIndex(0);
+    public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
+    public bool IsChildOf(Transform p) { for (var t = this; t is not null; t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
+
+    // Relative path through children names, inactive children included.
+    public Transform Find(string path)
+    {
+        Transform t = this;
+        foreach (var part in path.Split('/'))
+        {
+            Transform next = null;
+            foreach (var c in t.children) if (!c.go.destroyed && c.go.name == part) { next = c; break; }
+            if (next is null) return null;
+            t = next;
+        }
+        return t;
+    }
+    public Transform FindChild(string path) => Find(path);
+
+    public Vector3 position
+    {
+        get => _parent is null ? localPosition : _parent.position + localPosition;
+        set => localPosition = _parent is null ? value : value - _parent.position;
+    }
+    public Quaternion rotation
+    {
+        get => _parent is null ? localRotation : _parent.rotation * localRotation;
+        set => localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value;
+    }
+    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+    public Vector3 lossyScale => _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
+    public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
+    public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
+    public Vector3 forward => rotation * Vector3.forward;
+    static Quaternion FromTo(Vector3 a, Vector3 b)
+    {
+        Vector3 ax = Vector3.Cross(a, b);
+        if (ax.sqrMagnitude < 1e-12f) ax = Vector3.forward;
+        return Quaternion.AngleAxis(Vector3.Angle(a, b), ax);
+    }
+    public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
+
+    public void Translate(Vector3 v) => Translate(v, Space.Self);
+    public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
+    public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+    public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
+    public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
+    public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+    public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
+    public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
+    public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
+    public Vector3 TransformDirection(Vector3 d) => rotation * d;
 }
