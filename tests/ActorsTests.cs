@@ -122,8 +122,8 @@ public class ActorsTests : GameTest
         RunUntil(() => ally.State == CharacterState.ATTACK0 && opponent.State == CharacterState.ATTACK0, 10);
         Assert.True(Mathf.Abs(ally.transform.position.x - opponent.transform.position.x) <= 1);
         EngineHost.RunFor(1);
-        Assert.Equal(50, opponent.Hp);
-        Assert.Equal(92, ally.Hp);
+        Assert.Equal(50, opponent.CurrentBlood);
+        Assert.Equal(92, ally.CurrentBlood);
         Assert.Equal(50f / 60, opponent.GetComponent<BloodPanel>().bloodBar.fillAmount, 3);
         Assert.Contains("-10", opponent.GetComponent<BloodPanel>().hudText.entries.Select(e => e.text));
         Assert.True(Posted(XJEventType.CHANGE_BLOOD, opponent) && Posted(XJEventType.CHANGE_BLOOD, ally));
@@ -134,7 +134,7 @@ public class ActorsTests : GameTest
         RunUntil(() => loader.OpponentTeamList.Count > 1, 5);
         KillOpponents();
         RunUntil(() => Posted(XJEventType.BASE_IS_BEING_ATTACK, enemyBase), 15);
-        Assert.Equal(enemyBase.MaxBlood - 10, enemyBase.Hp);
+        Assert.Equal(enemyBase.MaxBlood - 10, enemyBase.CurrentBlood);
         Assert.Equal(CharacterState.ATTACK0, ally.State);
         Assert.Equal(8, enemyBase.transform.position.x);
     }
@@ -144,7 +144,7 @@ public class ActorsTests : GameTest
     {
         Init("1");
         var opponent = loader.OpponentTeamList[1];
-        opponent.Hurt(opponent.Hp);
+        opponent.Hurt(opponent.CurrentBlood);
         Assert.Equal(CharacterState.DEAD, opponent.State);
         Assert.DoesNotContain(opponent, loader.OpponentTeamList);
         Assert.True(Posted(XJEventType.CHARACTER_DEAD, opponent));
@@ -190,7 +190,7 @@ public class ActorsTests : GameTest
         // It hurts the walking opponent by the weapon's attack and is gone.
         var opponent = loader.OpponentTeamList[1];
         RunUntil(() => arrow == null, 1);
-        Assert.Equal(40, opponent.Hp);
+        Assert.Equal(40, opponent.CurrentBlood);
         // With no opponent in its way the next one flies on until the ground.
         KillOpponents();
         RunUntil(() => UnityEngine.Object.FindObjectsOfType<Arrow>().Any(), 1.1f);
@@ -210,7 +210,7 @@ public class ActorsTests : GameTest
         Assert.Equal(new[] { playerBase, hero }, loader.PlayerTeamList);
         Assert.Equal(3, loader.OpponentTeamList.Count);
         Assert.Equal(enemyBase, loader.OpponentTeamList[0]);
-        Assert.Equal(700, enemyBase.Hp);
+        Assert.Equal(700, enemyBase.CurrentBlood);
 
         // Only stage 2's second wave comes.
         KillOpponents();

@@ -17,21 +17,21 @@ namespace ZendaRa.StrategyGameKit
 
         public bool isBase;
         public bool isLeaderPlayer;
+        public CharacterData characterData;
 
         public TeamType TeamType { get; set; }
         public CharacterState State { get; private set; }
         public Direction CurrentHorizontalDirection { get; set; }
         public PlayerController PlayerController { get; private set; }
         public CharacterHurtBox HurtBox { get; private set; }
-        public int Hp { get; private set; }
+        public int CurrentBlood { get; private set; }
         public int MaxBlood { get; private set; }
         public int MpProvide { get; private set; }
-        public float Speed { get { return data.speed; } }
+        public float Speed { get { return characterData.speed; } }
         public float Gravity { get { return Physics2D.gravity.y; } }
         public bool Grounded { get { return transform.position.y <= GROUND_Y; } }
         public Vector2 Velocity { get { return velocity; } }
 
-        private CharacterData data;
         private CharacterState moveState;
         private Movement[] movements;
         private BloodPanel bloodPanel;
@@ -40,11 +40,11 @@ namespace ZendaRa.StrategyGameKit
 
         public void Initialize(TeamType teamType, CharacterData data, CharacterState state)
         {
-            this.data = data;
+            characterData = data;
             TeamType = teamType;
             isBase = data.selfType == CharacterType.Base;
             isLeaderPlayer = data.selfType == CharacterType.Hero;
-            Hp = data.hp;
+            CurrentBlood = data.hp;
             MaxBlood = data.hp;
             MpProvide = data.mpProvide;
             State = state;
@@ -63,7 +63,7 @@ namespace ZendaRa.StrategyGameKit
         private void Update()
         {
             // 场景里的基地在 Initialize 之前
-            if (data == null)
+            if (characterData == null)
                 return;
             if (!isBase && !isLeaderPlayer && State != CharacterState.DEAD)
             {
@@ -86,7 +86,7 @@ namespace ZendaRa.StrategyGameKit
             foreach (var enemy in enemies)
             {
                 float distance = Mathf.Abs(enemy.transform.position.x - transform.position.x);
-                if (distance <= data.attackRange && (target == null || distance < Mathf.Abs(target.transform.position.x - transform.position.x)))
+                if (distance <= characterData.attackRange && (target == null || distance < Mathf.Abs(target.transform.position.x - transform.position.x)))
                 {
                     target = enemy;
                 }
@@ -99,23 +99,23 @@ namespace ZendaRa.StrategyGameKit
             }
             SwitchState(CharacterState.ATTACK0);
             attackTime += TimeManager.FrameTime;
-            if (attackTime >= data.attackInterval)
+            if (attackTime >= characterData.attackInterval)
             {
-                attackTime -= data.attackInterval;
-                target.Hurt(data.attack);
+                attackTime -= characterData.attackInterval;
+                target.Hurt(characterData.attack);
             }
         }
 
         public void Hurt(int damage)
         {
-            Hp = Mathf.Max(Hp - damage, 0);
-            bloodPanel.ChangeBlood(Hp, MaxBlood);
+            CurrentBlood = Mathf.Max(CurrentBlood - damage, 0);
+            bloodPanel.ChangeBlood(CurrentBlood, MaxBlood);
             Singleton<XJEventManager>.Instance.PostNotification(XJEventType.CHANGE_BLOOD, this, EventArgs.Empty);
             if (isBase)
             {
                 Singleton<XJEventManager>.Instance.PostNotification(XJEventType.BASE_IS_BEING_ATTACK, this, EventArgs.Empty);
             }
-            if (Hp == 0)
+            if (CurrentBlood == 0)
             {
                 SwitchToDeathMovement(false);
             }
