@@ -8,7 +8,6 @@ namespace UnityEngine;
 public class MonoBehaviour : Behaviour
 {
     internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-    public bool useGUILayout { get; set; } = true;
 
     public Coroutine StartCoroutine(IEnumerator routine)
     {
@@ -23,11 +22,6 @@ public class MonoBehaviour : Behaviour
         Scene.coroutines.Add(co);
         co.Advance();
         return co;
-    }
-    public Coroutine StartCoroutine(string methodName)
-    {
-        var m = Scene.FindMethod(GetType(), methodName);
-        return StartCoroutine((IEnumerator)m.Invoke(this, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null));
     }
     public void StopCoroutine(Coroutine co) { if (co is not null) co.Stop(); }
     public void StopCoroutine(IEnumerator routine) { foreach (var co in coroutines.ToArray()) if (co.root == routine) co.Stop(); }
@@ -44,7 +38,6 @@ public class MonoBehaviour : Behaviour
 public class YieldInstruction { }
 public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 public sealed class WaitForEndOfFrame : YieldInstruction { }
-public sealed class WaitForFixedUpdate : YieldInstruction { }
 public class CustomYieldInstruction : IEnumerator
 {
     public virtual bool keepWaiting => false;

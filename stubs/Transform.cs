@@ -43,9 +43,7 @@ public class Transform : Component, IEnumerable
     public int GetSiblingIndex() => _parent is null ? 0 : _parent.children.IndexOf(this);
     public void SetSiblingIndex(int i) { if (_parent is null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Clamp(i, 0, _parent.children.Count), this); }
     public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-    public void SetAsFirstSibling() => SetSiblingIndex(0);
     public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-    public bool IsChildOf(Transform p) { for (var t = this; t is not null; t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
 
     // Relative path through children names, inactive children included.
     public Transform Find(string path)
@@ -60,7 +58,6 @@ public class Transform : Component, IEnumerable
         }
         return t;
     }
-    public Transform FindChild(string path) => Find(path);
 
     public Vector3 position
     {
@@ -92,8 +89,4 @@ public class Transform : Component, IEnumerable
     public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
     public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
     public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-    public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-    public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
-    public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
 }
