@@ -13,7 +13,6 @@ internal static class Scene
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
     internal static readonly List<Pending> invokes = new List<Pending>();
     internal static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
-    internal static bool inFrame;
 
     internal sealed class Pending
     {
@@ -164,8 +163,6 @@ internal static class Scene
 
     internal static void Frame()
     {
-        inFrame = true;
-        try
         {
             Time.Advance(EngineHost.FrameDuration);
             var list = Behaviours();
@@ -188,7 +185,6 @@ internal static class Scene
             ProcessDestroys();
             coroutines.RemoveAll(c => c.done);
         }
-        finally { inFrame = false; }
     }
 
     static void RunCoroutines(bool endOfFrame)
