@@ -77,6 +77,8 @@ public class ActorsTests : GameTest
             loader.OpponentTeamList[1].SwitchToDeathMovement(true);
     }
 
+    private static Arrow[] Arrows() => EngineHost.SceneObjects.Select(g => g.GetComponent<Arrow>()).Where(a => a != null).ToArray();
+
     private bool Posted(XJEventType type, object sender) => events.Contains((type, sender));
 
     [Fact]
@@ -177,7 +179,7 @@ public class ActorsTests : GameTest
         Assert.Equal(0.5f, player.CurrentSaveProgress, 1);
         RunUntil(() => Posted(XJEventType.ARCHERY_SHOOT_OUT, player), 1);
         Assert.Equal(x, hero.transform.position.x);
-        var arrow = UnityEngine.Object.FindObjectsOfType<Arrow>().Single();
+        var arrow = Arrows().Single();
         var start = arrow.transform.position;
         Assert.Equal(hero.transform.position + new Vector3(0.3f, 1, 0), start);
         EngineHost.Step();
@@ -193,8 +195,8 @@ public class ActorsTests : GameTest
         Assert.Equal(40, opponent.Hp);
         // With no opponent in its way the next one flies on until the ground.
         KillOpponents();
-        RunUntil(() => UnityEngine.Object.FindObjectsOfType<Arrow>().Any(), 1.1f);
-        arrow = UnityEngine.Object.FindObjectsOfType<Arrow>().Single();
+        RunUntil(() => Arrows().Any(), 1.1f);
+        arrow = Arrows().Single();
         float y = 0;
         RunUntil(() => { if (arrow != null) y = arrow.transform.position.y; return arrow == null; }, 2);
         Assert.InRange(y, Character.GROUND_Y, Character.GROUND_Y + 0.2f);
@@ -235,8 +237,8 @@ public class ActorsTests : GameTest
     {
         StrategyGameData.Instance.attackDataConfig.projectileDataDictionary["arrow"].distance = 1;
         Init("1");
-        RunUntil(() => UnityEngine.Object.FindObjectsOfType<Arrow>().Any(), 1.1f);
-        var arrow = UnityEngine.Object.FindObjectsOfType<Arrow>().Single();
+        RunUntil(() => Arrows().Any(), 1.1f);
+        var arrow = Arrows().Single();
         // Still rising: the ground is about a second away.
         RunUntil(() => arrow == null, 0.3f);
     }
