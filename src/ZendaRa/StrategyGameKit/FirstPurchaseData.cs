@@ -8,5 +8,7 @@ namespace ZendaRa.StrategyGameKit
     public class FirstPurchaseData
     {
         public string id;
+        public string iapProductId;
+        public int diamondCount;
     }
 }
