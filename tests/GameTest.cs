@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using ZendaRa;
@@ -17,6 +18,13 @@ public abstract class GameTest : IDisposable
     {
         dataPath = Directory.CreateTempSubdirectory("game-test").FullName;
         EngineHost.Reset(dataPath);
+        // The engine drops the last test's objects without their OnDisable, so the shared managers
+        // start afresh too.
+        foreach (var type in new[] { typeof(XJEventManager), typeof(UIManager), typeof(ContextManager) })
+        {
+            typeof(Singleton<>).MakeGenericType(type).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        PhonePlatform.Store.Paid = false;
     }
 
     /// <summary>
