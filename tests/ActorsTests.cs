@@ -77,6 +77,8 @@ public class ActorsTests : GameTest
             loader.OpponentTeamList[1].SwitchToDeathMovement(true);
     }
 
+    private static Arrow[] Arrows() => EngineHost.SceneObjects.Select(g => g.GetComponent<Arrow>()).Where(a => a != null).ToArray();
+
     private bool Posted(XJEventType type, object sender) => events.Contains((type, sender));
 
     [Fact]
@@ -122,8 +124,8 @@ public class ActorsTests : GameTest
         RunUntil(() => ally.State == CharacterState.ATTACK0 && opponent.State == CharacterState.ATTACK0, 10);
         Assert.True(Mathf.Abs(ally.transform.position.x - opponent.transform.position.x) <= 1);
         EngineHost.RunFor(1);
-        Assert.Equal(50, opponent.CurrentBlood);
-        Assert.Equal(92, ally.CurrentBlood);
+        Assert.Equal(50, opponent.Hp);
+        Assert.Equal(92, ally.Hp);
         Assert.Equal(50f / 60, opponent.GetComponent<BloodPanel>().bloodBar.fillAmount, 3);
         Assert.Contains("-10", opponent.GetComponent<BloodPanel>().hudText.entries.Select(e => e.text));
         Assert.True(Posted(XJEventType.CHANGE_BLOOD, opponent) && Posted(XJEventType.CHANGE_BLOOD, ally));
@@ -134,7 +136,7 @@ public class ActorsTests : GameTest
         RunUntil(() => loader.OpponentTeamList.Count > 1, 5);
         KillOpponents();
         RunUntil(() => Posted(XJEventType.BASE_IS_BEING_ATTACK, enemyBase), 15);
-        Assert.Equal(enemyBase.MaxBlood - 10, enemyBase.CurrentBlood);
+        Assert.Equal(enemyBase.MaxBlood - 10, enemyBase.Hp);
         Assert.Equal(CharacterState.ATTACK0, ally.State);
         Assert.Equal(8, enemyBase.transform.position.x);
     }
@@ -144,7 +146,7 @@ public class ActorsTests : GameTest
     {
         Init("1");
         var opponent = loader.OpponentTeamList[1];
-        opponent.Hurt(opponent.CurrentBlood);
+        opponent.Hurt(opponent.Hp);
         Assert.Equal(CharacterState.DEAD, opponent.State);
         Assert.DoesNotContain(opponent, loader.OpponentTeamList);
         Assert.True(Posted(XJEventType.CHARACTER_DEAD, opponent));
@@ -177,7 +179,7 @@ public class ActorsTests : GameTest
         Assert.Equal(0.5f, player.CurrentSaveProgress, 1);
         RunUntil(() => Posted(XJEventType.ARCHERY_SHOOT_OUT, player), 1);
         Assert.Equal(x, hero.transform.position.x);
-        var arrow = UnityEngine.Object.FindObjectsOfType<Arrow>().Single();
+        var arrow = Arrows().Single();
         var start = arrow.transform.position;
         Assert.Equal(hero.transform.position + new Vector3(0.3f, 1, 0), start);
         EngineHost.Step();
@@ -190,11 +192,11 @@ public class ActorsTests : GameTest
         // It hurts the walking opponent by the weapon's attack and is gone.
         var opponent = loader.OpponentTeamList[1];
         RunUntil(() => arrow == null, 1);
-        Assert.Equal(40, opponent.CurrentBlood);
+        Assert.Equal(40, opponent.Hp);
         // With no opponent in its way the next one flies on until the ground.
         KillOpponents();
-        RunUntil(() => UnityEngine.Object.FindObjectsOfType<Arrow>().Any(), 1.1f);
-        arrow = UnityEngine.Object.FindObjectsOfType<Arrow>().Single();
+        RunUntil(() => Arrows().Any(), 1.1f);
+        arrow = Arrows().Single();
         float y = 0;
         RunUntil(() => { if (arrow != null) y = arrow.transform.position.y; return arrow == null; }, 2);
         Assert.InRange(y, Character.GROUND_Y, Character.GROUND_Y + 0.2f);
@@ -210,7 +212,7 @@ public class ActorsTests : GameTest
         Assert.Equal(new[] { playerBase, hero }, loader.PlayerTeamList);
         Assert.Equal(3, loader.OpponentTeamList.Count);
         Assert.Equal(enemyBase, loader.OpponentTeamList[0]);
-        Assert.Equal(700, enemyBase.CurrentBlood);
+        Assert.Equal(700, enemyBase.Hp);
 
         // Only stage 2's second wave comes.
         KillOpponents();
@@ -235,8 +237,8 @@ public class ActorsTests : GameTest
     {
         StrategyGameData.Instance.attackDataConfig.projectileDataDictionary["arrow"].distance = 1;
         Init("1");
-        RunUntil(() => UnityEngine.Object.FindObjectsOfType<Arrow>().Any(), 1.1f);
-        var arrow = UnityEngine.Object.FindObjectsOfType<Arrow>().Single();
+        RunUntil(() => Arrows().Any(), 1.1f);
+        var arrow = Arrows().Single();
         // Still rising: the ground is about a second away.
         RunUntil(() => arrow == null, 0.3f);
     }
