@@ -13,13 +13,6 @@ public class Tween
     internal Transform target;
     internal float from, to, duration, elapsed;
     internal TweenCallback onComplete;
-    public bool IsActive() => running.Contains(this);
-    public bool IsPlaying() => IsActive();
-    public void Kill(bool complete = false)
-    {
-        if (!running.Remove(this)) return;
-        if (complete) { Apply(1); onComplete?.Invoke(); }
-    }
     void Apply(float t) { var p = target.position; p.x = from + (to - from) * t; target.position = p; }
 
     // Called by the engine once a frame, after coroutines.
@@ -27,7 +20,6 @@ public class Tween
     {
         foreach (var tw in running.ToArray())
         {
-            if (!running.Contains(tw)) continue;
             if (tw.target == null) { running.Remove(tw); continue; }
             tw.elapsed += Time.deltaTime;
             float t = tw.duration <= 0 ? 1 : Mathf.Clamp01(tw.elapsed / tw.duration);
@@ -53,7 +45,3 @@ public static class ShortcutExtensions
     }
 }
 
-public static class DOTween
-{
-    public static int KillAll(bool complete = false) { int n = Tween.running.Count; foreach (var t in Tween.running.ToArray()) t.Kill(complete); return n; }
-}
