@@ -116,7 +116,7 @@ public class FightSceneManager : MonoBehaviour
     {
         Resources.UnloadUnusedAssets();
         GameObject ChooseTypeGO;
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Common)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Normal)
         {
             // Child 0 of BGRoot holds the Common-mode layout and child 1 holds the other modes;
             // both need PlayerBase and EnemyBase children.
@@ -147,7 +147,7 @@ public class FightSceneManager : MonoBehaviour
         {
             chardata.hp = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].growList[chardata.Level - 1].hp;
         }
-        playerBase.Initialize(TeamType.Player, chardata, CharacterState.IDLE_FIGHT);
+        playerBase.Initialize(TeamType.Player, chardata, CharacterState.IDLE);
         ChooseTypeGO.transform.Find("PlayerBase").GetComponent<BloodPanel>().Init(playerBase, playerBase.MaxBlood, playerBase.MaxBlood);
         playerBase.CurrentHorizontalDirection = Direction.Right;
         // The enemy base starts from a clone of the player's base data, with only hp taken from
@@ -155,11 +155,11 @@ public class FightSceneManager : MonoBehaviour
         var chardata1 = chardata.Clone();
         chardata1.selfType = CharacterType.Base;
         chardata1.hp = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[StrategyGameData.Instance.currentStageId].statueHp;
-        enemyBase.Initialize(TeamType.Opponent, chardata1, CharacterState.IDLE_FIGHT);
+        enemyBase.Initialize(TeamType.Opponent, chardata1, CharacterState.IDLE);
         ChooseTypeGO.transform.Find("EnemyBase").GetComponent<BloodPanel>().Init(enemyBase, enemyBase.MaxBlood, enemyBase.MaxBlood);
         enemyBase.CurrentHorizontalDirection = Direction.Right;
         // Modes other than Common and Endless leave CurrentMp at its previous value.
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Common)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Normal)
         {
             CurrentMp = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[StrategyGameData.Instance.currentStageId].initEnergy;
         }
@@ -187,7 +187,7 @@ public class FightSceneManager : MonoBehaviour
         }
 
         #region 加背景
-        if(StrategyGameData.Instance.currentGameMode == GameMode.Common)
+        if(StrategyGameData.Instance.currentGameMode == GameMode.Normal)
         {
             GameObject.FindWithTag("BGRoot").transform.Find("BG1").gameObject.SetActive(true);
             GameObject.FindWithTag("BGRoot").transform.Find("BG2").gameObject.SetActive(false);
@@ -250,12 +250,12 @@ public class FightSceneManager : MonoBehaviour
     public void KillAllPlayer()
     {
         var singletonCount = CharacterLoader.Instance.PlayerTeamList.Count;
-        // Index 1 is read on every pass, on the assumption that each kill removes that character
-        // and shifts the next one down.
-        for (int i = 1; i < singletonCount; i++)
+        // From the end down, so each kill's removal leaves the indexes still to come in place.
+        for (int i = singletonCount - 1; i >= 1; i--)
         {
-            if(CharacterLoader.Instance.PlayerTeamList[1].isLeaderPlayer==false)
+            if(CharacterLoader.Instance.PlayerTeamList[i].isLeaderPlayer==false)
             {
+                CharacterLoader.Instance.PlayerTeamList[i].SwitchToDeathMovement(true);
             }
         }
     }
@@ -352,6 +352,7 @@ public class FightSceneManager : MonoBehaviour
         else if ((character.TeamType == TeamType.Opponent)&& (character!=null))
         {
             CurrentMp += character.MpProvide;
+            EndlessTotalFuck++;
         }
         killCount++;
         // Frees unused assets after every 100 deaths, bases and heroes included.

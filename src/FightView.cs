@@ -304,7 +304,7 @@ public class FightView : BaseView
     {
         if (StrategyGameData.Instance.currentGameMode == GameMode.Normal)
         {
-            Singleton<ContextManager>.Instance.Push(new FailContext());
+            Singleton<ContextManager>.Instance.Push(new SummaryContext());
         }
         else
         {
