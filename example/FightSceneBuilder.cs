@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ZendaRa;
+using ZendaRa.StrategyGameKit;
 
 /// <summary>
 /// What the fight scene ("FightScene", "FightScene_Test") holds, as the engine would load it.

@@ -44,8 +44,8 @@ for (int second = 1; second <= 600; second++)
     {
         continue;
     }
-    Console.WriteLine($"{Time.time,4:F0}s  {TopView()?.name,-14} energy {fight.CurrentMp,4}  base {fight.playerBase.CurrentBlood}/{fight.playerBase.MaxBlood}"
-        + $"  enemy base {fight.enemyBase.CurrentBlood}/{fight.enemyBase.MaxBlood}  team {loader.PlayerTeamList.Count} vs {loader.OpponentTeamList.Count}  {Texts(TopView(), false)}");
+    Console.WriteLine($"{Time.time,4:F0}s  {TopView()?.name,-14} energy {fight.CurrentMp,4}  base {fight.playerBase.Hp}/{fight.playerBase.MaxBlood}"
+        + $"  enemy base {fight.enemyBase.Hp}/{fight.enemyBase.MaxBlood}  team {loader.PlayerTeamList.Count} vs {loader.OpponentTeamList.Count}  {Texts(TopView(), false)}");
     if (fight.GameEnd && endTime < 0)
     {
         endTime = Time.time;

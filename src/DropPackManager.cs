@@ -42,8 +42,8 @@ public class DropPackManager : MonoBehaviour
     {
         var character = (Character)sender;
         DropPackageData drop;
-        if (character.TeamType != TeamType.Opponent || character.characterData.dropPackageId == null
-            || !StrategyGameData.Instance.dropPackageConfig.dropPackageDataDictionary.TryGetValue(character.characterData.dropPackageId, out drop))
+        if (character.TeamType != TeamType.Opponent || character.Data.dropPackageId == null
+            || !StrategyGameData.Instance.dropPackageConfig.dropPackageDataDictionary.TryGetValue(character.Data.dropPackageId, out drop))
         {
             return;
         }

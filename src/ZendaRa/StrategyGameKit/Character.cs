@@ -26,6 +26,7 @@ namespace ZendaRa.StrategyGameKit
         public int Hp { get; private set; }
         public int MaxBlood { get; private set; }
         public int MpProvide { get; private set; }
+        public CharacterData Data { get { return data; } }
         public float Speed { get { return data.speed; } }
         public float Gravity { get { return Physics2D.gravity.y; } }
         public bool Grounded { get { return transform.position.y <= GROUND_Y; } }
