@@ -40,7 +40,7 @@ for (int second = 1; second <= 600; second++)
     }
     var fight = FightSceneManager.Instance;
     var loader = CharacterLoader.Instance;
-    if (fight == null || fight.Player == null)
+    if (fight == null || fight.Player is null)
     {
         continue;
     }
@@ -77,5 +77,10 @@ static string Texts(BaseView view, bool all)
     {
         return "";
     }
-    return string.Join("  ", view.GetComponentsInChildren<Text>().Where(t => t.text != "" && (all || t.text.Length < 24)).Select(t => t.name + "=\"" + t.text + "\""));
+    return string.Join("  ", view.GetComponentsInChildren<Text>().Where(t => t.text != "" && (all || t.text.Length < 24)).Select(t => PathOf(t.transform, view.transform) + "=\"" + t.text + "\""));
+}
+
+static string PathOf(Transform t, Transform root)
+{
+    return t.parent == root ? t.name : PathOf(t.parent, root) + "/" + t.name;
 }

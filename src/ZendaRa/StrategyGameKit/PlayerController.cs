@@ -48,7 +48,7 @@ namespace ZendaRa.StrategyGameKit
                 character.CurrentHorizontalDirection = direction;
                 character.SwitchState(CharacterState.WALK);
             }
-            else if (character.CurrentHorizontalDirection == direction)
+            else
             {
                 character.SwitchState(CharacterState.IDLE);
             }
