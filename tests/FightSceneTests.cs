@@ -158,12 +158,12 @@ public class FightSceneTests : GameTest, IDisposable
     public void TheEnemyBaseFallingOpensTheWinScreenOnceAfterADelay()
     {
         Start();
-        fight.enemyBase.Hurt(fight.enemyBase.Hp);
+        fight.enemyBase.Hurt(fight.enemyBase.CurrentBlood);
         EngineHost.RunFor(1.4f);
         Assert.False(Shown("WinView"));
         EngineHost.RunFor(0.2f);
         Assert.True(Shown("WinView"));
-        fight.Player.Hurt(fight.Player.Hp);
+        fight.Player.Hurt(fight.Player.CurrentBlood);
         EngineHost.RunFor(2);
         Assert.False(Shown("FailView"));
         Assert.True(PlayerPrefs.HasKey(KeyCenter.GUIDE_IS_OVER));
@@ -173,12 +173,12 @@ public class FightSceneTests : GameTest, IDisposable
     public void TheHeroOrThePlayerBaseFallingOpensTheFailScreenAndTheGuideIsOver()
     {
         Start();
-        fight.Player.Hurt(fight.Player.Hp);
+        fight.Player.Hurt(fight.Player.CurrentBlood);
         EngineHost.RunFor(1.6f);
         Assert.True(Shown("FailView"));
         Load("FightScene");
         Assert.Null(fight.GetComponent<GuideManager>());
-        fight.playerBase.Hurt(fight.playerBase.Hp);
+        fight.playerBase.Hurt(fight.playerBase.CurrentBlood);
         EngineHost.RunFor(1.6f);
         Assert.True(Shown("FailView"));
     }
@@ -210,7 +210,7 @@ public class FightSceneTests : GameTest, IDisposable
         Assert.Equal("1", Text("FightView", "endless/box_diamond/Text"));
         Assert.Equal("Kills:   3", Text("FightView", "endless/killEnemyCount"));
         Assert.Equal((gold + 20, diamond + 1), (data.profile.Gold, data.profile.Diamond));
-        fight.playerBase.Hurt(fight.playerBase.Hp);
+        fight.playerBase.Hurt(fight.playerBase.CurrentBlood);
         EngineHost.RunFor(1.6f);
         Assert.True(Shown("StatsView"));
         Assert.Equal(("3", "20", "1"), (Text("StatsView", "bg/txt_scoretitle/txt_score"), Text("StatsView", "bg/img_reward/img_coin/Text"), Text("StatsView", "bg/img_reward/img_diamond/Text")));
@@ -262,7 +262,7 @@ public class FightSceneTests : GameTest, IDisposable
         Assert.Equal(7, panel.groundSliders.Count(s => s.gameObject.activeSelf));
         fight.enemyBase.Hurt(1);
         Assert.Equal("基地正在被攻击", panel.notification.text);
-        fight.enemyBase.Hurt(fight.enemyBase.Hp);
+        fight.enemyBase.Hurt(fight.enemyBase.CurrentBlood);
         EngineHost.RunFor(1.6f);
         Assert.Equal("战斗胜利", panel.notification.text);
         Singleton<XJEventManager>.Instance.PostNotification(XJEventType.GAME_FAIL, this, EventArgs.Empty);
