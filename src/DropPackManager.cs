@@ -41,12 +41,11 @@ public class DropPackManager : MonoBehaviour
     private void OnCharacterDead(object sender, EventArgs e)
     {
         var character = (Character)sender;
-        DropPackageData drop;
-        if (character.TeamType != TeamType.Opponent || character.characterData.dropPackageId == null
-            || !StrategyGameData.Instance.dropPackageConfig.dropPackageDataDictionary.TryGetValue(character.characterData.dropPackageId, out drop))
+        if (character.TeamType != TeamType.Opponent || character.isBase)
         {
             return;
         }
+        var drop = StrategyGameData.Instance.dropPackageConfig.dropPackageDataDictionary[character.characterData.dropPackageId];
         totalGold += drop.gold;
         totalDiamond += drop.diamond;
         StrategyGameData.Instance.profile.Gold += drop.gold;

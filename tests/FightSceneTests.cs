@@ -8,7 +8,7 @@ using Xunit;
 using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
-public class FightSceneTests : GameTest, IDisposable
+public class FightSceneTests : GameTest
 {
     private StrategyGameData data;
     private FightSceneManager fight;
@@ -27,18 +27,6 @@ public class FightSceneTests : GameTest, IDisposable
         data.currentStageId = endless ? data.stageDataConfig.RandomAEndlessStage() : data.profile.MainMissionProgress;
         before?.Invoke(data);
         Load(scene);
-    }
-
-    /// <summary>
-    /// The scene goes as at the game's end (OnDisable), so its listeners don't outlive the test.
-    /// </summary>
-    public new void Dispose()
-    {
-        foreach (var go in EngineHost.SceneObjects.Where(g => g.transform.parent == null))
-        {
-            UnityEngine.Object.DestroyImmediate(go);
-        }
-        base.Dispose();
     }
 
     private void Load(string scene)
