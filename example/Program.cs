@@ -34,7 +34,7 @@ float endTime = -1;
 for (int second = 1; second <= 600; second++)
 {
     float next = Time.time + 1;
-    while (Time.time < next && (Time.timeScale > 0 || second == 1))
+    while (Time.time < next && Time.timeScale > 0)
     {
         EngineHost.Step();
     }
