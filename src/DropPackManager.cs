@@ -45,7 +45,7 @@ public class DropPackManager : MonoBehaviour
         {
             return;
         }
-        var drop = StrategyGameData.Instance.dropPackageConfig.dropPackageDataDictionary[character.characterData.dropPackageId];
+        var drop = StrategyGameData.Instance.dropPackageConfig.dropPackageDataDictionary[character.Data.dropPackageId];
         totalGold += drop.gold;
         totalDiamond += drop.diamond;
         StrategyGameData.Instance.profile.Gold += drop.gold;

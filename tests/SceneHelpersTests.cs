@@ -139,7 +139,7 @@ public class SceneHelpersTests : GameTest
         Assert.Equal(new[] { "IDLE\n", "WALK\n" }, logs.Select(l => l.GetComponent<TextMesh>().text));
         Assert.Equal(new[] { Vector3.one, new Vector3(-1, 1, 1) }, logs.Select(l => l.transform.localScale));
         Assert.Equal(0.1f, logs[0].GetComponent<TextMesh>().characterSize);
-        opponent.Hurt(opponent.CurrentBlood);
+        opponent.Hurt(opponent.Hp);
         EngineHost.Step();
         Assert.Equal("DEAD\n", logs[1].GetComponent<TextMesh>().text);
     }
