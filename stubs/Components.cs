@@ -8,12 +8,9 @@ namespace UnityEngine;
 
 public class Camera : Behaviour
 {
-    public bool orthographic { get; set; } = true;
     public float orthographicSize { get; set; } = 5;
-    public float depth { get; set; }
     public RenderTexture targetTexture { get; set; }
-    public float aspect { get; set; } = -1;
-    float Aspect => aspect > 0 ? aspect : (float)Screen.width / Screen.height;
+    float Aspect => (float)Screen.width / Screen.height;
     // The first enabled camera on an active object tagged "MainCamera".
     public static Camera main => (Camera)Scene.FindObjects(typeof(Camera)).FirstOrDefault(c => ((Camera)c).enabled && ((Camera)c).CompareTag("MainCamera"));
 
@@ -35,11 +32,6 @@ public class Texture : Object
     public virtual int width { get; set; } = 1;
     public virtual int height { get; set; } = 1;
 }
-public class Texture2D : Texture
-{
-    public Texture2D() { }
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
-}
 public class RenderTexture : Texture
 {
     public int depth { get; set; }
@@ -50,60 +42,28 @@ public class Sprite : Object
 }
 public class AudioClip : Object
 {
-    public float length { get; set; }
 }
 public class TextAsset : Object
 {
     internal byte[] data = new byte[0];
-    public TextAsset() { }
-    public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
     public string text => Encoding.UTF8.GetString(data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? data[3..] : data);
-    public byte[] bytes => data;
     public override string ToString() => text;
 }
-public class Font : Object { }
 
 public class ScriptableObject : Object
 {
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-    public static ScriptableObject CreateInstance(Type t)
-    {
-        var o = (ScriptableObject)Activator.CreateInstance(t, true);
-        Assets.FillDefaults(o, t, 0);
-        return o;
-    }
 }
 
-public class Renderer : Component
-{
-    public bool enabled { get; set; } = true;
-    public int sortingOrder { get; set; }
-}
-public class SpriteRenderer : Renderer
-{
-    public Sprite sprite { get; set; }
-    public Color color { get; set; } = Color.white;
-    public bool flipX { get; set; }
-}
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 public class TextMesh : Component
 {
     public string text { get; set; } = "";
     public float characterSize { get; set; } = 1;
-    public Color color { get; set; } = Color.white;
 }
 
 public class ParticleSystem : Component
 {
     internal MinMaxGradient startColor = new MinMaxGradient(Color.white);
-    bool playing;
-    public bool isPlaying => playing;
     public MainModule main => new MainModule(this);
-    public void Play() => playing = true;
-    public void Play(bool withChildren) => playing = true;
-    public void Stop() => playing = false;
-    public void Stop(bool withChildren) => playing = false;
-    public void Pause() => playing = false;
 
     // A handle on its system: setting through it writes to the system.
     public struct MainModule
@@ -116,7 +76,6 @@ public class ParticleSystem : Component
     {
         public MinMaxGradient(Color color) { this.color = color; }
         public Color color { get; set; }
-        public static implicit operator MinMaxGradient(Color c) => new MinMaxGradient(c);
     }
 }
 
@@ -146,49 +105,13 @@ public class CircleCollider2D : Collider2D
     }
 }
 
-public class Animator : Behaviour
-{
-    // The last values set, by parameter name; triggers set and not reset.
-    public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
-    public readonly HashSet<string> Triggers = new HashSet<string>();
-    public string LastPlayed { get; private set; }
-    public float speed { get; set; } = 1;
-    public void SetTrigger(string name) { Triggers.Add(name); Parameters[name] = true; }
-    public void ResetTrigger(string name) { Triggers.Remove(name); Parameters.Remove(name); }
-    public void SetBool(string name, bool v) => Parameters[name] = v;
-    public void SetInteger(string name, int v) => Parameters[name] = v;
-    public void SetFloat(string name, float v) => Parameters[name] = v;
-    public bool GetBool(string name) => Parameters.TryGetValue(name, out var v) && v is bool b && b;
-    public int GetInteger(string name) => Parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-    public float GetFloat(string name) => Parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-    public void Play(string stateName) => LastPlayed = stateName;
-}
-
 public class AudioSource : Behaviour
 {
     // Every clip started on this source (Play and PlayOneShot), in order.
     public readonly List<AudioClip> PlayedClips = new List<AudioClip>();
     public AudioClip clip { get; set; }
-    public bool loop { get; set; }
-    public float volume { get; set; } = 1;
-    public bool mute { get; set; }
-    public bool playOnAwake { get; set; } = true;
     public bool isPlaying { get; private set; }
     public void Play() { isPlaying = true; PlayedClips.Add(clip); }
     public void Stop() => isPlaying = false;
-    public void Pause() => isPlaying = false;
-    public void UnPause() => isPlaying = clip is not null;
     public void PlayOneShot(AudioClip c) => PlayedClips.Add(c);
-    public void PlayOneShot(AudioClip c, float volumeScale) => PlayedClips.Add(c);
-}
-public class Canvas : Behaviour
-{
-    public int sortingOrder { get; set; }
-    public Camera worldCamera { get; set; }
-}
-public class CanvasGroup : Behaviour
-{
-    public float alpha { get; set; } = 1;
-    public bool interactable { get; set; } = true;
-    public bool blocksRaycasts { get; set; } = true;
 }

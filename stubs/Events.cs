@@ -5,15 +5,12 @@ using System.Collections.Generic;
 namespace UnityEngine.Events;
 
 public delegate void UnityAction();
-public delegate void UnityAction<T0>(T0 arg0);
-public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 [Serializable]
 public abstract class UnityEventBase
 {
     // Calls wired in a prefab (the inspector's); RemoveAllListeners leaves them.
     internal readonly List<Action<object>> persistent = new List<Action<object>>();
-    public int GetPersistentEventCount() => persistent.Count;
     internal void AddPersistent(Action<object> call) => persistent.Add(call);
     protected void InvokePersistent(object arg) { foreach (var p in persistent.ToArray()) p(arg); }
 }
@@ -23,7 +20,6 @@ public class UnityEvent : UnityEventBase
 {
     readonly List<UnityAction> calls = new List<UnityAction>();
     public void AddListener(UnityAction call) => calls.Add(call);
-    public void RemoveListener(UnityAction call) => calls.Remove(call);
     public void RemoveAllListeners() => calls.Clear();
     public void Invoke()
     {
@@ -35,13 +31,5 @@ public class UnityEvent : UnityEventBase
 [Serializable]
 public class UnityEvent<T0> : UnityEventBase
 {
-    readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-    public void AddListener(UnityAction<T0> call) => calls.Add(call);
-    public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-    public void RemoveAllListeners() => calls.Clear();
-    public void Invoke(T0 arg0)
-    {
-        InvokePersistent(arg0);
-        foreach (var c in calls.ToArray()) c(arg0);
-    }
+    public void Invoke(T0 arg0) => InvokePersistent(arg0);
 }
