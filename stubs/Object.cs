@@ -12,20 +12,16 @@ public class Object
     internal bool destroyed;
     string _name = "";
     public virtual string name { get => _name; set => _name = value ?? ""; }
-    public int GetInstanceID() => id;
 
     static bool Dead(Object o) => o is null || o.destroyed;
     public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public static implicit operator bool(Object o) => !Dead(o);
     public override bool Equals(object o) => o is Object u ? this == u : o is null && destroyed;
     public override int GetHashCode() => id;
     public override string ToString() => $"{name} ({GetType().FullName})";
 
-    public static void Destroy(Object obj) => Destroy(obj, 0f);
-    public static void Destroy(Object obj, float t) { if (!Dead(obj)) Scene.MarkDestroy(obj, t); }
+    public static void Destroy(Object obj) { if (!Dead(obj)) Scene.MarkDestroy(obj, 0f); }
     public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Scene.DestroyNow(obj); }
-    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
     public static void DontDestroyOnLoad(Object obj)
     {
         var go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -35,12 +31,7 @@ public class Object
     // A new copy built from the prefab definition of the original (a prefab, a component on one, or a live object built from one).
     public static T Instantiate<T>(T original) where T : Object => (T)Scene.Instantiate(original, null, false, null);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, null);
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Scene.Instantiate(original, parent, worldPositionStays, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Scene.Instantiate(original, null, false, (position, rotation));
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, (position, rotation));
-
-    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-    public static Object FindObjectOfType(Type t) => Scene.FindObjects(t).FirstOrDefault();
 }
 
 public sealed class GameObject : Object
@@ -51,15 +42,8 @@ public sealed class GameObject : Object
     internal string defPath;     // its path inside that definition
     public Transform transform { get; private set; }
     public string tag { get; set; } = "Untagged";
-    public int layer { get; set; }
-    public GameObject gameObject => this;
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, true) { }
-    public GameObject(string name, params Type[] components) : this(name, true)
-    {
-        foreach (var t in components) AddComponent(t);
-    }
     internal GameObject(string name, bool inScene)
     {
         this.name = name;
@@ -70,7 +54,6 @@ public sealed class GameObject : Object
 
     public bool activeSelf => active;
     public bool activeInHierarchy => inScene && !destroyed && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-    public bool CompareTag(string t) => tag == t;
 
     public void SetActive(bool value)
     {
@@ -81,19 +64,9 @@ public sealed class GameObject : Object
 
     public Component GetComponent(Type t) { foreach (var c in comps) if (!c.destroyed && t.IsInstanceOfType(c)) return c; return null; }
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-    public bool TryGetComponent<T>(out T c) { c = GetComponent<T>(); return c != null; }
     public T[] GetComponents<T>() => comps.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-    public Component[] GetComponents(Type t) => comps.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
-    public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-    public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-    public Component GetComponentInChildren(Type t) => Walk(false).Select(g => g.GetComponent(t)).FirstOrDefault(c => c is not null);
-    public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-    public T[] GetComponentsInChildren<T>(bool includeInactive) => Walk(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-    public T GetComponentInParent<T>()
-    {
-        for (var t = transform; t is not null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-        return default;
-    }
+    public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+    public T[] GetComponentsInChildren<T>() => Walk(false).SelectMany(g => g.GetComponents<T>()).ToArray();
     // This object and its descendants (only active ones unless includeInactive; templates count as active).
     internal IEnumerable<GameObject> Walk(bool includeInactive)
     {
@@ -125,7 +98,6 @@ public sealed class GameObject : Object
         return null;
     }
     public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-    public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     public static GameObject[] FindGameObjectsWithTag(string tag) => Scene.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
 }
 
@@ -135,18 +107,12 @@ public class Component : Object
     internal bool awoken, onEnabled, started;
     public GameObject gameObject => go;
     public Transform transform => go?.transform;
-    public string tag { get => go.tag; set => go.tag = value; }
     public override string name { get => go?.name ?? ""; set => go.name = value; }
     public bool CompareTag(string t) => go.tag == t;
-    public Component GetComponent(Type t) => go.GetComponent(t);
     public T GetComponent<T>() => go.GetComponent<T>();
-    public bool TryGetComponent<T>(out T c) => go.TryGetComponent(out c);
     public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-    public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-    public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 }
 
 public class Behaviour : Component

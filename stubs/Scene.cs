@@ -11,14 +11,7 @@ internal static class Scene
 {
     internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-    internal static readonly List<Pending> invokes = new List<Pending>();
     internal static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
-
-    internal sealed class Pending
-    {
-        internal readonly MonoBehaviour target; internal readonly string method; internal double at; internal readonly float rate; internal readonly int frame;
-        internal Pending(MonoBehaviour t, string m, double at, float rate, int frame) { target = t; method = m; this.at = at; this.rate = rate; this.frame = frame; }
-    }
 
     // ---- messages ----
     static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -63,9 +56,6 @@ internal static class Scene
     {
         if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) throw new ArgumentException($"{t.Name} is not a component type");
         if (t == typeof(Transform)) return g.transform;
-        foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                if (rt is not null && g.GetComponent(rt) is null) AddComponentRaw(g, rt);
         var c = (Component)Activator.CreateInstance(t, true);
         c.go = g;
         g.comps.Add(c);
@@ -118,7 +108,7 @@ internal static class Scene
     internal static void Clear()
     {
         foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-        objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
+        objects.Clear(); coroutines.Clear(); doomed.Clear();
     }
 
     // ---- instantiation ----
@@ -169,31 +159,23 @@ internal static class Scene
             foreach (var b in list)
                 if (!b.destroyed && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
             foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "Update");
-            RunCoroutines(false);
-            foreach (var p in invokes.ToArray())
-            {
-                if (p.target.destroyed) { invokes.Remove(p); continue; }
-                if (p.frame >= Time.frameCount || p.at > Time.timeD + 1e-6) continue;
-                if (p.rate < 0) invokes.Remove(p); else p.at += Math.Max(p.rate, 1e-4);
-                if (p.target.isActiveAndEnabled || p.rate < 0) Call(p.target, p.method);
-            }
+            RunCoroutines();
             DG.Tweening.Tween.TickAll();
             foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
             GUI.Labels.Clear();
             foreach (var b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Call(b, "OnGUI");
-            RunCoroutines(true);
             ProcessDestroys();
             coroutines.RemoveAll(c => c.done);
         }
     }
 
-    static void RunCoroutines(bool endOfFrame)
+    static void RunCoroutines()
     {
         foreach (var co in coroutines.ToArray())
         {
             if (co.done) continue;
             if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.Stop(); continue; }
-            if (co.Ready(endOfFrame)) co.Advance();
+            if (co.Ready()) co.Advance();
         }
     }
 }

@@ -1,13 +1,10 @@
 // Stand-in for the Unity engine: Transform (hierarchy, positions, rotations; world position = parent's + local).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum Space { World, Self }
-
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal readonly List<Transform> children = new List<Transform>();
     Transform _parent;
@@ -39,11 +36,6 @@ public class Transform : Component, IEnumerable
     public Transform root { get { var t = this; while (t._parent is not null) t = t._parent; return t; } }
     public int childCount => children.Count;
     public Transform GetChild(int i) => children[i];
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-    public int GetSiblingIndex() => _parent is null ? 0 : _parent.children.IndexOf(this);
-    public void SetSiblingIndex(int i) { if (_parent is null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Clamp(i, 0, _parent.children.Count), this); }
-    public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-    public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
 
     // Relative path through children names, inactive children included.
     public Transform Find(string path)
@@ -70,23 +62,6 @@ public class Transform : Component, IEnumerable
         set => localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value;
     }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-    public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
-    public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
-    public Vector3 forward => rotation * Vector3.forward;
-    static Quaternion FromTo(Vector3 a, Vector3 b)
-    {
-        Vector3 ax = Vector3.Cross(a, b);
-        if (ax.sqrMagnitude < 1e-12f) ax = Vector3.forward;
-        return Quaternion.AngleAxis(Vector3.Angle(a, b), ax);
-    }
     public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
-
-    public void Translate(Vector3 v) => Translate(v, Space.Self);
-    public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
-    public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-    public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
-    public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-    public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 }
