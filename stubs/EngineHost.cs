@@ -10,7 +10,6 @@ public static class EngineHost
 {
     internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     static Vector2[] touches = new Vector2[0];
-    static bool touchesFresh;
 
     public static float FrameDuration { get; set; } = 1 / 60f;
     public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -39,8 +38,7 @@ public static class EngineHost
     {
         for (int i = 0; i < frames; i++)
         {
-            Input.Set(touches, touchesFresh);
-            touchesFresh = false;
+            Input.Set(touches);
             Scene.Frame();
         }
     }
@@ -54,8 +52,7 @@ public static class EngineHost
     public static void SetTouches(params Vector2[] screenPositions)
     {
         touches = screenPositions ?? new Vector2[0];
-        touchesFresh = true;
-        Input.Set(touches, true);
+        Input.Set(touches);
     }
 
     public static void RegisterScene(string name, Action build) => scenes[name] = build;

@@ -8,7 +8,7 @@ namespace UnityEngine;
 
 public static class PlayerPrefs
 {
-    // Each value is stored as its type letter (i, f, s) and its text.
+    // Each value is stored as its type letter (i, s) and its text.
     static Dictionary<string, string[]> values = new Dictionary<string, string[]>();
     static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
@@ -25,15 +25,10 @@ public static class PlayerPrefs
     static string Get(string key, string type) => values.TryGetValue(key, out var v) && v[0] == type ? v[1] : null;
 
     public static void SetInt(string key, int value) => Set(key, "i", value.ToString(CultureInfo.InvariantCulture));
-    public static void SetFloat(string key, float value) => Set(key, "f", value.ToString("R", CultureInfo.InvariantCulture));
     public static void SetString(string key, string value) => Set(key, "s", value ?? "");
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) => Get(key, "i") is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-    public static float GetFloat(string key) => GetFloat(key, 0);
-    public static float GetFloat(string key, float defaultValue) => Get(key, "f") is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
     public static string GetString(string key) => GetString(key, "");
     public static string GetString(string key, string defaultValue) => Get(key, "s") ?? defaultValue;
     public static bool HasKey(string key) => values.ContainsKey(key);
-    public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
-    public static void DeleteAll() { values.Clear(); Save(); }
 }
