@@ -28,7 +28,7 @@ public class Object
         if (go is not null) go.transform.root.gameObject.keep = true;
     }
 
-    // A new copy built from the prefab definition of the original (a prefab, a component on one, or a live object built from one).
+    // A new copy built from the prefab definition of the original (a loaded prefab, or a component on its root).
     public static T Instantiate<T>(T original) where T : Object => (T)Scene.Instantiate(original, null, false, null);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Scene.Instantiate(original, parent, false, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Scene.Instantiate(original, null, false, (position, rotation));
@@ -38,8 +38,7 @@ public sealed class GameObject : Object
 {
     internal readonly List<Component> comps = new List<Component>();
     internal bool active = true, inScene, keep, dying;
-    internal PrefabDef def;      // prefab definition this object was built from
-    internal string defPath;     // its path inside that definition
+    internal PrefabDef def;      // the prefab definition of a loaded prefab's root
     public Transform transform { get; private set; }
     public string tag { get; set; } = "Untagged";
 

@@ -116,16 +116,10 @@ internal static class Scene
     {
         if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
         var src = original as GameObject ?? (original as Component)?.gameObject;
-        if (src?.def is null) throw new NotSupportedException("Instantiate: only a prefab or an object built from one can be copied");
-        // Paths outside the copied part resolve in the original's prefab instance (or the prefab itself).
-        var home = src.transform;
-        while (home is not null && (home.gameObject.def != src.def || home.gameObject.defPath != ".")) home = home.parent;
-        var built = Prefabs.Build(src.def, src.defPath, false, home?.gameObject);
+        if (src?.def is null || src.inScene || src.transform.parent is not null) throw new NotSupportedException("Instantiate: only a loaded prefab can be copied");
+        var built = Prefabs.Build(src.def);
         built.name = src.name + "(Clone)";
-        var bt = built.transform;
-        var st = src.transform; bool local = parent is not null && !worldStays;
-        bt.localPosition = local ? st.localPosition : st.position; bt.localRotation = local ? st.localRotation : st.rotation; bt.localScale = st.localScale;
-        if (parent is not null) bt.SetParent(parent, worldStays);
+        if (parent is not null) built.transform.SetParent(parent, worldStays);
         if (at is not null) { built.transform.position = at.Value.pos; built.transform.rotation = at.Value.rot; }
         foreach (var g in built.Walk(true)) { g.inScene = true; objects.Add(g); }
         Refresh(built);
