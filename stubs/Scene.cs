@@ -123,12 +123,7 @@ internal static class Scene
         if (at is not null) { built.transform.position = at.Value.pos; built.transform.rotation = at.Value.rot; }
         foreach (var g in built.Walk(true)) { g.inScene = true; objects.Add(g); }
         Refresh(built);
-        if (original is Component oc)
-        {
-            var same = src.comps.Where(c => c.GetType() == oc.GetType()).ToList();
-            return built.comps.Where(c => c.GetType() == oc.GetType()).ElementAtOrDefault(same.IndexOf(oc));
-        }
-        return built;
+        return original is Component oc ? built.GetComponent(oc.GetType()) : built;
     }
 
     internal static IEnumerable<Object> FindObjects(Type t)
@@ -147,20 +142,18 @@ internal static class Scene
 
     internal static void Frame()
     {
-        {
-            Time.Advance(EngineHost.FrameDuration);
-            var list = Behaviours();
-            foreach (var b in list)
-                if (!b.destroyed && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
-            foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "Update");
-            RunCoroutines();
-            DG.Tweening.Tween.TickAll();
-            foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
-            GUI.Labels.Clear();
-            foreach (var b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Call(b, "OnGUI");
-            ProcessDestroys();
-            coroutines.RemoveAll(c => c.done);
-        }
+        Time.Advance(EngineHost.FrameDuration);
+        var list = Behaviours();
+        foreach (var b in list)
+            if (!b.destroyed && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+        foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "Update");
+        RunCoroutines();
+        DG.Tweening.Tween.TickAll();
+        foreach (var b in list) if (!b.destroyed && b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
+        GUI.Labels.Clear();
+        foreach (var b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Call(b, "OnGUI");
+        ProcessDestroys();
+        coroutines.RemoveAll(c => c.done);
     }
 
     static void RunCoroutines()
