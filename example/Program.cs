@@ -7,8 +7,10 @@ using UnityEngine.UI;
 using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
-// The engine's part of the start: the framework as the first scene makes it, the mode and stage as
-// the home screen sets them, the fight scene, then frames. Arguments: FightScene|FightScene_Test Normal|Endless.
+// The engine's part of the start: FightScene as the game reaches it (the framework as the first scene
+// makes it, the mode and stage as the home screen sets them); FightScene_Test as the editor opens it
+// (the scene makes its own framework, the mode set on the data asset as its inspector would, the
+// stage the asset's own). Then frames. Arguments: FightScene|FightScene_Test Normal|Endless.
 string scene = args.Contains("FightScene_Test") ? "FightScene_Test" : "FightScene";
 bool endless = args.Contains("Endless");
 
@@ -16,16 +18,19 @@ EngineHost.Reset(Path.Combine(AppContext.BaseDirectory, "save"));
 EngineHost.RegisterScene("FightScene", FightSceneBuilder.Build);
 EngineHost.RegisterScene("FightScene_Test", FightSceneBuilder.Build);
 
-var framework = ZendaRaFramework.Create("Prefab/Framework");
-bool loaded = false;
-framework.loadEvent = e => loaded = e == LoadEvenetType.SUCCESS;
-while (!loaded)
-{
-    EngineHost.Step();
-}
-var data = StrategyGameData.Instance;
+var data = Resources.Load<StrategyGameData>("Data/StrategyGameData");
 data.currentGameMode = endless ? GameMode.Endless : GameMode.Normal;
-data.currentStageId = endless ? data.stageDataConfig.RandomAEndlessStage() : data.profile.MainMissionProgress;
+if (scene == "FightScene")
+{
+    var framework = ZendaRaFramework.Create("Prefab/Framework");
+    bool loaded = false;
+    framework.loadEvent = e => loaded = e == LoadEvenetType.SUCCESS;
+    while (!loaded)
+    {
+        EngineHost.Step();
+    }
+    data.currentStageId = endless ? data.stageDataConfig.RandomAEndlessStage() : data.profile.MainMissionProgress;
+}
 Console.WriteLine($"{scene}, {data.currentGameMode}, stage {data.currentStageId}");
 SceneManager.LoadScene(scene);
 

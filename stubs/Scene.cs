@@ -26,7 +26,10 @@ internal static class Scene
     {
         var m = FindMethod(b.GetType(), name);
         if (m is null) return;
-        object r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
+        object r;
+        // As the engine does, an exception in a message is logged and the frame goes on.
+        try { r = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null); }
+        catch (Exception ex) { Debug.LogError($"{ex.GetType().Name} in {b.GetType().Name}.{name}: {ex.Message}"); return; }
         if (r is IEnumerator e && b.gameObject.activeInHierarchy) b.StartCoroutine(e);
     }
 

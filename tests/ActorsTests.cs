@@ -151,12 +151,18 @@ public class ActorsTests : GameTest
         Assert.DoesNotContain(opponent, loader.OpponentTeamList);
         Assert.True(Posted(XJEventType.CHARACTER_DEAD, opponent));
         Assert.Equal(0, opponent.GetComponent<BloodPanel>().bloodBar.fillAmount);
+        // Its death particle, tinted by team: white for an opponent, black for an ally.
+        var particle = opponent.GetComponentInChildren<ParticleSystem>();
+        Assert.Equal((Color.white, opponent.transform.position), (particle.main.startColor.color, particle.transform.position));
+        var ally = loader.SummonPlayer("100");
+        ally.Hurt(ally.Hp);
+        Assert.Equal(Color.black, ally.GetComponentInChildren<ParticleSystem>().main.startColor.color);
         var x = opponent.transform.position.x;
         EngineHost.RunFor(0.5f);
         Assert.True(opponent != null);
         Assert.Equal(x, opponent.transform.position.x);
         EngineHost.RunFor(0.6f);
-        Assert.True(opponent == null);
+        Assert.True(opponent == null && particle == null);
     }
 
     [Fact]

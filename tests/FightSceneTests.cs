@@ -215,11 +215,12 @@ public class FightSceneTests : GameTest
     public void TheTestPanelWaitsForItsFrameworkAndDrivesTheFight()
     {
         EngineHost.RegisterScene("FightScene_Test", FightSceneBuilder.Build);
-        StartFramework();
+        Resources.Load<StrategyGameData>("Data/StrategyGameData").currentGameMode = GameMode.Normal;
         Load("FightScene_Test");
-        Assert.Equal(2, EngineHost.SceneObjects.Count(g => g.GetComponent<ZendaRaFramework>() != null));
         Assert.Null(fight.Player);
         RunUntil(() => Shown("FightViewTest"));
+        Assert.Equal(1, EngineHost.SceneObjects.Count(g => g.GetComponent<ZendaRaFramework>() != null));
+        Assert.Equal(new[] { "100" }, StrategyGameData.Instance.fightCandidateConfig.FightCandidateList);
         var panel = View("FightViewTest").GetComponent<FightViewTest>();
         EngineHost.Step(45);
         Assert.Equal("50", panel.mpText.text);
@@ -229,9 +230,13 @@ public class FightSceneTests : GameTest
         panel.timeScaleSlider.value = 2;
         Assert.Equal((2f, "时间加速: x2.0"), (Time.timeScale, panel.timeScaleText.text));
         panel.timeScaleSlider.value = 1;
-        panel.stageIdInputField.EndEdit("2");
+        panel.stageIdInputField.EndEdit("3");
         EngineHost.RunFor(0.6f);
-        Assert.Equal(700, fight.enemyBase.MaxBlood);
+        Assert.Equal(900, fight.enemyBase.MaxBlood);
+        // One panel stays after the jump, showing the new stage's energy.
+        Assert.Single(EngineHost.SceneObjects, g => g.GetComponent<FightViewTest>() != null);
+        panel = View("FightViewTest").GetComponent<FightViewTest>();
+        Assert.Equal("60", panel.mpText.text);
         panel.stageIdInputField.EndEdit("9");
         Assert.Equal("不存在", panel.stageIdInputField.text);
         panel.goldInputField.EndEdit("999");

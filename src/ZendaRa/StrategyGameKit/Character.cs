@@ -123,11 +123,13 @@ namespace ZendaRa.StrategyGameKit
         }
 
         /// <summary>
-        /// 死亡: DEAD 状态，立即离开队伍列表并发出 CHARACTER_DEAD。immediately 时物体立即销毁，否则由 DamageMovement 稍后销毁。
+        /// 死亡: DEAD 状态，在身上生成按队伍着色的死亡粒子，立即离开队伍列表并发出 CHARACTER_DEAD。immediately 时物体立即销毁，否则由 DamageMovement 稍后销毁。
         /// </summary>
         public void SwitchToDeathMovement(bool immediately)
         {
             SwitchState(CharacterState.DEAD);
+            var particle = (GameObject)Instantiate(Resources.Load("Prefab/DeathParticle"), transform);
+            particle.GetComponent<DeathPartcileSelector>().SetTeamType(TeamType);
             (TeamType == TeamType.Player ? CharacterLoader.Instance.PlayerTeamList : CharacterLoader.Instance.OpponentTeamList).Remove(this);
             Singleton<XJEventManager>.Instance.PostNotification(XJEventType.CHARACTER_DEAD, this, EventArgs.Empty);
             if (immediately)

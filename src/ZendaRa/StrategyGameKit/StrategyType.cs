@@ -6,7 +6,8 @@ namespace ZendaRa.StrategyGameKit
     {
         Team_1,
         Team_2,
-        Player, Opponent,
+        Player,
+        Opponent,
 
         ENEMY,
         NPC,
