@@ -233,10 +233,10 @@ public class FightSceneTests : GameTest
         panel.stageIdInputField.EndEdit("3");
         EngineHost.RunFor(0.6f);
         Assert.Equal(900, fight.enemyBase.MaxBlood);
-        // One panel stays after the jump, showing the new stage's energy.
+        // The same panel stays through the jump, showing the new stage and its energy.
         Assert.Single(EngineHost.SceneObjects, g => g.GetComponent<FightViewTest>() != null);
-        panel = View("FightViewTest").GetComponent<FightViewTest>();
-        Assert.Equal("60", panel.mpText.text);
+        Assert.Same(panel, View("FightViewTest").GetComponent<FightViewTest>());
+        Assert.Equal(("跳关(当前: 3)", "60"), (panel.stageIdText.text, panel.mpText.text));
         panel.stageIdInputField.EndEdit("9");
         Assert.Equal("不存在", panel.stageIdInputField.text);
         panel.goldInputField.EndEdit("999");

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace ZendaRa
 {
     /// <summary>
-    /// 每种界面一个实例, 第一次用到时在 Canvas 下创建; 自己销毁了的界面下次重新创建; Init 销毁还持有的界面
+    /// 每种界面一个实例, 第一次用到时在 Canvas 下创建; 自己销毁了的界面下次重新创建
     /// </summary>
     public class UIManager
     {
@@ -19,14 +19,6 @@ namespace ZendaRa
                 go = new GameObject("Canvas");
             }
             canvas = go.transform;
-            foreach (var view in views.Values)
-            {
-                if (view != null)
-                {
-                    Object.Destroy(view.gameObject);
-                }
-            }
-            views.Clear();
         }
 
         public UIType GetUIType(string name)
