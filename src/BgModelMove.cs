@@ -58,7 +58,8 @@ public class BgModelMove : MonoBehaviour {
         {
             bgModelList[i].transform.position = new Vector3(i * itemHorizontalSpace + itemHorizontalSpaceOffset, 0f, 3.6f);
         }
-        // Count is 7 (odd): integer division gives 3, so minShift = -10.5 and maxShift = 10.5.
+        // Count is 7 (odd): the bounds are half a space past the outer figures, -12.25 to 12.25,
+        // so they span the whole row, 7 * 3.5.
         if (bgModelList.Count % 2 == 0)
         {
             // The unary minus binds before division, but -7/2 and -(7/2) both give -3 in C#, so
@@ -68,8 +69,8 @@ public class BgModelMove : MonoBehaviour {
         }
         else
         {
-            minShift = -bgModelList.Count / 2 * itemHorizontalSpace;
-            maxShift = (bgModelList.Count / 2) * itemHorizontalSpace;
+            minShift = -(bgModelList.Count / 2 + 0.5f) * itemHorizontalSpace;
+            maxShift = (bgModelList.Count / 2 + 0.5f) * itemHorizontalSpace;
         }
 
     }

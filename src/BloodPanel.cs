@@ -53,8 +53,7 @@ public class BloodPanel : MonoBehaviour {
 		this.currentBlood = currentBlood;
 		this.bloodMax = bloodMax;
 		this.lastTimeBlood = currentBlood;
-		// Shows a full bar no matter what currentBlood is passed.
-		bloodBar.fillAmount = 1;
+		bloodBar.fillAmount = currentBlood / bloodMax;
 		this.character = character;
 	}
 

@@ -100,9 +100,9 @@ public class CommonTipView : BaseView
     private void OnClickConfirm()
     {
         AudioManager.Instance.PlayTone(ToneType.UI_Click);
-        // Confirm with no purpose flag opens the activity screen. The flags are checked
-        // separately, so more than one screen can be pushed.
-        if(CommonTipContext.Instance.isWatchAds == false && CommonTipContext.Instance.isBuyDiamond == false)
+        // Confirm with no purpose flag opens the activity screen; the endless-accounts flag opens
+        // the stats screen and the buy-diamond flag the shop.
+        if(CommonTipContext.Instance.isWatchAds == false && CommonTipContext.Instance.isBuyDiamond == false && CommonTipContext.Instance.isEndlessAccounts == false)
         {
             Singleton<ContextManager>.Instance.Push(new AcitivityContext());
         }

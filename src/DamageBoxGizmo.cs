@@ -3,6 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Draws a collider outline in the Scene view for a box, or a solid sphere for a circle.
 /// </summary>
+// OnEnable also runs in edit mode, so the collider is found before the Scene view draws it.
+[ExecuteInEditMode]
 public class DamageBoxGizmo : MonoBehaviour
 {
     private BoxCollider2D boxCollider2D;

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Each frame, adds the parent's offset from initRotation on one of its own axes to one axis of
-/// every listed unit's world rotation.
+/// Turns one axis of every listed unit's world rotation by the parent's offset from initRotation
+/// on one of its own axes: each frame adds what the parent has turned since the last.
 /// </summary>
 public class RotationFollower : MonoBehaviour
 {
@@ -27,6 +27,16 @@ public class RotationFollower : MonoBehaviour
 
     #endregion
 
+    /// <summary>
+    /// Parent angle already passed on to the units.
+    /// </summary>
+    private float lastRotation;
+
+    private void Start()
+    {
+        lastRotation = initRotation;
+    }
+
     private void Update()
     {
         // An unassigned list throws here every frame; an empty list does nothing.
@@ -34,28 +44,27 @@ public class RotationFollower : MonoBehaviour
         {
             switch (axis)
             {
-                // The offset is added to the unit's current angle rather than set, so it
-                // accumulates each frame: with initRotation 0 and the parent held at 10, the unit
-                // turns 10 more degrees every frame.
+                // Only the parent's turn since the last frame is added: with initRotation 0 and
+                // the parent held at 10, the unit turns 10 degrees once and then stays.
                 case Axis.X:
                     switch(RotationFollowUnitList[i].axis)
                     {
                         case Axis.X:
-                            // eulerAngles always reports 0 to 360, so a parent at -5 reads as 355
-                            // and gives an offset of 355 minus initRotation, not -5.
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x+(transform.rotation.eulerAngles.x-initRotation),
+                            // eulerAngles always reports 0 to 360, so a parent at -5 reads as 355;
+                            // the turn is 360 off, which is the same rotation.
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x+(transform.rotation.eulerAngles.x-lastRotation),
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.y,
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.z));
                             break;
                         case Axis.Y:
                             RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x,
-                                RotationFollowUnitList[i].unit.rotation.eulerAngles.y+(transform.rotation.eulerAngles.x-initRotation),
+                                RotationFollowUnitList[i].unit.rotation.eulerAngles.y+(transform.rotation.eulerAngles.x-lastRotation),
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.z));
                             break;
                         case Axis.Z:
                             RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x,
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.y,
-                                RotationFollowUnitList[i].unit.rotation.eulerAngles.z+(transform.rotation.eulerAngles.x-initRotation)));
+                                RotationFollowUnitList[i].unit.rotation.eulerAngles.z+(transform.rotation.eulerAngles.x-lastRotation)));
                             break;
                     }
                     break;
@@ -63,19 +72,19 @@ public class RotationFollower : MonoBehaviour
                     switch(RotationFollowUnitList[i].axis)
                     {
                         case Axis.X:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x+(transform.rotation.eulerAngles.y-initRotation),
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x+(transform.rotation.eulerAngles.y-lastRotation),
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.y,
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.z));
                             break;
                         case Axis.Y:
                             RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x,
-                                RotationFollowUnitList[i].unit.rotation.eulerAngles.y+(transform.rotation.eulerAngles.y-initRotation),
+                                RotationFollowUnitList[i].unit.rotation.eulerAngles.y+(transform.rotation.eulerAngles.y-lastRotation),
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.z));
                             break;
                         case Axis.Z:
                             RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x,
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.y,
-                                RotationFollowUnitList[i].unit.rotation.eulerAngles.z+(transform.rotation.eulerAngles.y-initRotation)));
+                                RotationFollowUnitList[i].unit.rotation.eulerAngles.z+(transform.rotation.eulerAngles.y-lastRotation)));
                             break;
                     }
                     break;
@@ -83,23 +92,24 @@ public class RotationFollower : MonoBehaviour
                     switch(RotationFollowUnitList[i].axis)
                     {
                         case Axis.X:
-                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x+(transform.rotation.eulerAngles.z-initRotation),
+                            RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x+(transform.rotation.eulerAngles.z-lastRotation),
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.y,
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.z));
                             break;
                         case Axis.Y:
                             RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x,
-                                RotationFollowUnitList[i].unit.rotation.eulerAngles.y+(transform.rotation.eulerAngles.z-initRotation),
+                                RotationFollowUnitList[i].unit.rotation.eulerAngles.y+(transform.rotation.eulerAngles.z-lastRotation),
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.z));
                             break;
                         case Axis.Z:
                             RotationFollowUnitList[i].unit.rotation = Quaternion.Euler(new Vector3(RotationFollowUnitList[i].unit.rotation.eulerAngles.x,
                                 RotationFollowUnitList[i].unit.rotation.eulerAngles.y,
-                                RotationFollowUnitList[i].unit.rotation.eulerAngles.z+(transform.rotation.eulerAngles.z-initRotation)));
+                                RotationFollowUnitList[i].unit.rotation.eulerAngles.z+(transform.rotation.eulerAngles.z-lastRotation)));
                             break;
                     }
                     break;
             }
         }
+        lastRotation = axis == Axis.X ? transform.rotation.eulerAngles.x : axis == Axis.Y ? transform.rotation.eulerAngles.y : transform.rotation.eulerAngles.z;
     }
 }

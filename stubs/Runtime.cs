@@ -95,3 +95,4 @@ public static class Gizmos
 public sealed class SerializeField : Attribute { }
 public sealed class HideInInspector : Attribute { }
 public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+public sealed class ExecuteInEditMode : Attribute { }

@@ -273,7 +273,7 @@ public class FightSceneTests : GameTest
         Click("PauseView", "box_2/Button_suggestion");
         Assert.True(Shown("CommonTipView"));
         Click("CommonTipView", "bg/Button_confirm");
-        Assert.True(Shown("StatsView"));
+        Assert.True(Shown("StatsView") && GameObject.Find("Canvas").transform.Find("AcitivityView") == null);
         Assert.Equal("1", Text("StatsView", "bg/txt_scoretitle/txt_score"));
         Assert.Equal(1, PlayerPrefs.GetInt("HighScore"));
         Assert.Empty(PhonePlatform.Leaderboard.Scores);

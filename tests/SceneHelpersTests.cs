@@ -22,11 +22,17 @@ public class SceneHelpersTests : GameTest
         EngineHost.Step();
 
         Assert.Same(move, BgModelMove.Instance);
-        // 0.6, 4.1 .. 18.1 stay; 21.6 is past 10.5 and wraps next to "ren" (0.6 - 3.5).
+        // 0.6, 4.1 .. 18.1 stay; 21.6 is past 12.25 and wraps next to "ren" (0.6 - 3.5).
         Assert.Equal(new[] { 0.6f, 4.1f, 7.6f, 11.1f, 14.6f, 18.1f, -2.9f }, ren.Select(r => r.position.x), new Near());
         Assert.Equal(new[] { 0.96f, 1 - 4.1f / 15, 1 - 7.6f / 15, 1 - 11.1f / 15, 1 - 14.6f / 15, 0f, 1 - 2.9f / 15 },
             ren.Select(r => r.localPosition.y), new Near());
         Assert.All(ren, r => Assert.Equal(3.6f, r.localPosition.z));
+        // One figure a frame wraps until the row fits the bounds, then it stays.
+        EngineHost.Step(3);
+        var settled = new[] { 0.6f, 4.1f, 7.6f, 11.1f, -9.9f, -6.4f, -2.9f };
+        Assert.Equal(settled, ren.Select(r => r.position.x), new Near());
+        EngineHost.Step();
+        Assert.Equal(settled, ren.Select(r => r.position.x), new Near());
 
         move.ModelMove(-1);
         EngineHost.Step(15);
@@ -42,7 +48,7 @@ public class SceneHelpersTests : GameTest
     }
 
     [Fact]
-    public void RotationFollower_AddsTheParentsOffsetToEachUnitEveryFrame()
+    public void RotationFollower_TurnsEachUnitByTheParentsOffset()
     {
         var parent = new GameObject("Parent");
         var unitY = new GameObject("UnitY").transform;
@@ -62,12 +68,12 @@ public class SceneHelpersTests : GameTest
         Assert.Equal(new Vector3(0, 15, 0), unitY.eulerAngles, new NearV());
         Assert.Equal(new Vector3(15, 30, 0), unitX.eulerAngles, new NearV());
         EngineHost.Step();
-        Assert.Equal(new Vector3(0, 30, 0), unitY.eulerAngles, new NearV());
+        Assert.Equal(new Vector3(0, 15, 0), unitY.eulerAngles, new NearV());
 
-        // A parent at -5 reads as 355: the offset is 345, not -15.
+        // A parent at -5 reads as 355: the unit ends at -15, read as 345.
         parent.transform.rotation = Quaternion.Euler(0, 0, -5);
         EngineHost.Step();
-        Assert.Equal(new Vector3(0, 15, 0), unitY.eulerAngles, new NearV());
+        Assert.Equal(new Vector3(0, 345, 0), unitY.eulerAngles, new NearV());
     }
 
     [Fact]

@@ -17,6 +17,7 @@ namespace ZendaRa
         public Image coinImg;
 
         private ZendaRaObject zendaRaObject;
+        private bool isFullLevel;
 
         /// <summary>
         /// Subscribes each time the object is enabled so the tint follows new ad views; OnDisable
@@ -43,6 +44,11 @@ namespace ZendaRa
         /// </summary>
         private void adsRefresh()
         {
+            // At full level the labels stay white.
+            if (isFullLevel)
+            {
+                return;
+            }
             // Red means AdsCount is below the cost, green means it is equal or above, e.g. 3
             // banked against a cost of 5 gives red.
             if (StrategyGameData.Instance.profile.AdsCount < zendaRaObject.adsNeed)
@@ -71,6 +77,7 @@ namespace ZendaRa
             // Stored before the Button check so adsRefresh can still tint even when no Button is
             // found.
             this.zendaRaObject = zendaRaObject;
+            this.isFullLevel = isFullLevel;
             Button btn = this.GetComponent<Button>();
             if (null == btn)
             {

@@ -118,8 +118,10 @@ namespace ZendaRa.StrategyGameKit
                     character.AddVelocity(0, TimeManager.FrameTime * character.Gravity);
                 }
             }
-            else if (jumpStart == false)
+            else
             {
+                // On the ground the jump is over, so the next one can start.
+                jumpStart = false;
                 character.SetVelocityY(0f);
             }
             character.Translate(0, character.Velocity.y * TimeManager.FrameTime);
