@@ -46,7 +46,7 @@ public class AcitivityConfirmView : BaseView
         Instance = null;
     }
 
-    void InitChooseViewOnce()
+    void InitViewOnce()
     {
         describeText = transform.Find("bg/Text").GetComponent<Text>();
         describe1Text = transform.Find("bg/Text (1)").GetComponent<Text>();
@@ -72,7 +72,7 @@ public class AcitivityConfirmView : BaseView
 
     public override void InitOnce()
     {
-        InitChooseViewOnce();
+        InitViewOnce();
         Register();
     }
 

@@ -19,7 +19,7 @@ public class AcitivityView : BaseView
     {
     }
 
-    void InitChooseViewOnce()
+    void InitViewOnce()
     {
         buttonReturn = transform.Find("bg/Button_close").GetComponent<Button>();
         describeText = transform.Find("bg/banner/Text").GetComponent<Text>();
@@ -46,7 +46,7 @@ public class AcitivityView : BaseView
 
     public override void InitOnce()
     {
-        InitChooseViewOnce();
+        InitViewOnce();
         Register();
     }
 

@@ -18,12 +18,12 @@ public class BuyCoinView : BaseView
     ButtonIap buttonIap4;
     ButtonIap buttonIap5;
     Button close;
-    Text goldCount1;
-    Text goldCount2;
-    Text goldCount3;
-    Text goldCount4;
-    Text goldCount5;
-    Text goldCount6;
+    Text diamondCount1;
+    Text diamondCount2;
+    Text diamondCount3;
+    Text diamondCount4;
+    Text diamondCount5;
+    Text diamondCount6;
     Text title;
 
     public BuyCoinView()
@@ -73,22 +73,22 @@ public class BuyCoinView : BaseView
         base.InitOnce();
         iapProductDataList = ZendaRaData.Instance.iapProductDataList;
         shopData = StrategyGameData.Instance.rechargeDataConfig.rechargeDataList;
-        goldCount1 = transform.Find("box1/Text").GetComponent<Text>();
-        goldCount2 = transform.Find("box1 (1)/Text").GetComponent<Text>();
-        goldCount3 = transform.Find("box1 (2)/Text").GetComponent<Text>();
+        diamondCount1 = transform.Find("box1/Text").GetComponent<Text>();
+        diamondCount2 = transform.Find("box1 (1)/Text").GetComponent<Text>();
+        diamondCount3 = transform.Find("box1 (2)/Text").GetComponent<Text>();
         // Slots 4 to 6 map to boxes (5), (4), (3) in that order; text and button lookups must keep
         // the same pairing.
-        goldCount4 = transform.Find("box1 (5)/Text").GetComponent<Text>();
-        goldCount5 = transform.Find("box1 (4)/Text").GetComponent<Text>();
-        goldCount6 = transform.Find("box1 (3)/Text").GetComponent<Text>();
+        diamondCount4 = transform.Find("box1 (5)/Text").GetComponent<Text>();
+        diamondCount5 = transform.Find("box1 (4)/Text").GetComponent<Text>();
+        diamondCount6 = transform.Find("box1 (3)/Text").GetComponent<Text>();
 
         // rechargeDataList needs at least six rows or this throws.
-        goldCount1.text = "x"+shopData[0].diamondCount;
-        goldCount2.text = "x"+shopData[1].diamondCount;
-        goldCount3.text = "x"+shopData[2].diamondCount;
-        goldCount4.text = "x"+shopData[3].diamondCount;
-        goldCount5.text = "x"+shopData[4].diamondCount;
-        goldCount6.text = "x"+shopData[5].diamondCount;
+        diamondCount1.text = "x"+shopData[0].diamondCount;
+        diamondCount2.text = "x"+shopData[1].diamondCount;
+        diamondCount3.text = "x"+shopData[2].diamondCount;
+        diamondCount4.text = "x"+shopData[3].diamondCount;
+        diamondCount5.text = "x"+shopData[4].diamondCount;
+        diamondCount6.text = "x"+shopData[5].diamondCount;
 
         buttonIap = transform.Find("box1/Button").GetComponent<ButtonIap>();
         buttonIap1 = transform.Find("box1 (1)/Button").GetComponent<ButtonIap>();

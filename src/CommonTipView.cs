@@ -8,7 +8,7 @@ using ZendaRa.StrategyGameKit;
 /// </summary>
 public class CommonTipView : BaseView
 {
-    private Text textKey;
+    private Text describeText;
 
     private Text cancelText;
     private Text confirmText;
@@ -23,7 +23,7 @@ public class CommonTipView : BaseView
     public override void InitOnce()
     {
         base.InitOnce();
-        textKey = transform.Find("bg/bg/decribe").GetComponent<Text>();
+        describeText = transform.Find("bg/bg/decribe").GetComponent<Text>();
 
         cancelBtn = transform.Find("bg/Button_cancel").GetComponent<Button>();
         confirmBtn = transform.Find("bg/Button_confirm").GetComponent<Button>();
@@ -55,7 +55,7 @@ public class CommonTipView : BaseView
             watchAdsBtn.gameObject.SetActive(false);
         }
 
-        textKey.text = LTLocalization.GetText(CommonTipContext.Instance.textKey);
+        describeText.text = LTLocalization.GetText(CommonTipContext.Instance.textKey);
     }
 
     public override void OnPause(BaseContext context)

@@ -135,27 +135,27 @@ public class FightSceneManager : MonoBehaviour
         characterLoader.Init(StrategyGameData.Instance.currentStageId);
         // Entry "998" supplies the base stats; its fields are changed on the shared config entry
         // itself.
-        var chardata = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"];
-        chardata.selfType = CharacterType.Base;
+        var baseData = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"];
+        baseData.selfType = CharacterType.Base;
         // Level 0 keeps the base hp, and level n reads growList[n - 1]; a level above the list's
         // length throws.
-        if (chardata.Level == 0)
+        if (baseData.Level == 0)
         {
-            chardata.hp = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].hp;
+            baseData.hp = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].hp;
         }
         else
         {
-            chardata.hp = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].growList[chardata.Level - 1].hp;
+            baseData.hp = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].growList[baseData.Level - 1].hp;
         }
-        playerBase.Initialize(TeamType.Player, chardata, CharacterState.IDLE);
+        playerBase.Initialize(TeamType.Player, baseData, CharacterState.IDLE);
         ChooseTypeGO.transform.Find("PlayerBase").GetComponent<BloodPanel>().Init(playerBase, playerBase.MaxBlood, playerBase.MaxBlood);
         playerBase.CurrentHorizontalDirection = Direction.Right;
         // The enemy base starts from a clone of the player's base data, with only hp taken from
         // the stage's statueHp.
-        var chardata1 = chardata.Clone();
-        chardata1.selfType = CharacterType.Base;
-        chardata1.hp = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[StrategyGameData.Instance.currentStageId].statueHp;
-        enemyBase.Initialize(TeamType.Opponent, chardata1, CharacterState.IDLE);
+        var enemyBaseData = baseData.Clone();
+        enemyBaseData.selfType = CharacterType.Base;
+        enemyBaseData.hp = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[StrategyGameData.Instance.currentStageId].statueHp;
+        enemyBase.Initialize(TeamType.Opponent, enemyBaseData, CharacterState.IDLE);
         ChooseTypeGO.transform.Find("EnemyBase").GetComponent<BloodPanel>().Init(enemyBase, enemyBase.MaxBlood, enemyBase.MaxBlood);
         enemyBase.CurrentHorizontalDirection = Direction.Right;
         // Modes other than Common and Endless leave CurrentMp at its previous value.
@@ -192,29 +192,29 @@ public class FightSceneManager : MonoBehaviour
             GameObject.FindWithTag("BGRoot").transform.Find("BG1").gameObject.SetActive(true);
             GameObject.FindWithTag("BGRoot").transform.Find("BG2").gameObject.SetActive(false);
 
-            Transform go = GameObject.Find("BGRoot1").transform;
-            go.Find("BG0").gameObject.SetActive(false);
+            Transform bgRoot1 = GameObject.Find("BGRoot1").transform;
+            bgRoot1.Find("BG0").gameObject.SetActive(false);
             // Common mode picks BG1 or BG2 with even odds; Random.Range on ints excludes the upper
             // bound.
             if (UnityEngine.Random.Range(0, 2) == 0)
             {
-                go.Find("BG1").gameObject.SetActive(true);
-                go.Find("BG2").gameObject.SetActive(false);
+                bgRoot1.Find("BG1").gameObject.SetActive(true);
+                bgRoot1.Find("BG2").gameObject.SetActive(false);
             }
             else
             {
-                go.Find("BG1").gameObject.SetActive(false);
-                go.Find("BG2").gameObject.SetActive(true);
+                bgRoot1.Find("BG1").gameObject.SetActive(false);
+                bgRoot1.Find("BG2").gameObject.SetActive(true);
             }
         }
         else
         {
             GameObject.FindWithTag("BGRoot").transform.Find("BG2").gameObject.SetActive(true);
             GameObject.FindWithTag("BGRoot").transform.Find("BG1").gameObject.SetActive(false);
-            Transform go = GameObject.Find("BGRoot1").transform;
-            go.Find("BG0").gameObject.SetActive(true);
-            go.Find("BG1").gameObject.SetActive(false);
-            go.Find("BG2").gameObject.SetActive(false);
+            Transform bgRoot1 = GameObject.Find("BGRoot1").transform;
+            bgRoot1.Find("BG0").gameObject.SetActive(true);
+            bgRoot1.Find("BG1").gameObject.SetActive(false);
+            bgRoot1.Find("BG2").gameObject.SetActive(false);
         }
         #endregion
 
@@ -249,9 +249,9 @@ public class FightSceneManager : MonoBehaviour
 
     public void KillAllPlayer()
     {
-        var singletonCount = CharacterLoader.Instance.PlayerTeamList.Count;
+        var teamCount = CharacterLoader.Instance.PlayerTeamList.Count;
         // From the end down, so each kill's removal leaves the indexes still to come in place.
-        for (int i = singletonCount - 1; i >= 1; i--)
+        for (int i = teamCount - 1; i >= 1; i--)
         {
             if(CharacterLoader.Instance.PlayerTeamList[i].isLeaderPlayer==false)
             {
@@ -262,8 +262,8 @@ public class FightSceneManager : MonoBehaviour
 
     public void KillAllOpponent()
     {
-        var singletonCount = CharacterLoader.Instance.OpponentTeamList.Count;
-        for (int i = 1; i < singletonCount; i++)
+        var teamCount = CharacterLoader.Instance.OpponentTeamList.Count;
+        for (int i = 1; i < teamCount; i++)
         {
             CharacterLoader.Instance.OpponentTeamList[1].SwitchToDeathMovement(true);
         }

@@ -103,22 +103,22 @@ public class StatsView : BaseView
         }
 
         //看看玩家是不是破纪录了
-        int v = 0;
+        int highScore = 0;
         // Only a strictly higher kill count is saved and submitted, so tying the record submits
         // nothing. The label shows this run's count, not the record.
         if (FightSceneManager.Instance.EndlessTotalFuck > PlayerPrefs.GetInt("HighScore"))
         {
-            v = FightSceneManager.Instance.EndlessTotalFuck;
-            PlayerPrefs.SetInt("HighScore", v);
+            highScore = FightSceneManager.Instance.EndlessTotalFuck;
+            PlayerPrefs.SetInt("HighScore", highScore);
 
             //上传排行榜
-            PluginManager.Instance.SubmitScore(v);
+            PluginManager.Instance.SubmitScore(highScore);
 
             txt_haha.text = LTLocalization.GetText("1029");
         }
         else
         {
-            v = PlayerPrefs.GetInt("HighScore");
+            highScore = PlayerPrefs.GetInt("HighScore");
         }
         txt_score.text = FightSceneManager.Instance.EndlessTotalFuck.ToString();
     }

@@ -51,11 +51,11 @@ public class StrategyGameProfile : ZendaRaObject {
 		{
 			// The event receives the change, not the new total. For example, gold 100 set to 130
 			// sends +30.
-			int cv = value - gold;
+			int change = value - gold;
 			gold = value;
 			if (goldRefreshEvent != null)
 			{
-				goldRefreshEvent(cv);
+				goldRefreshEvent(change);
 			}
 			// This is saved after the listener runs, so a listener that sets Gold again gets its
 			// own write and event.
@@ -70,11 +70,11 @@ public class StrategyGameProfile : ZendaRaObject {
 		set
 		{
 			// The event receives the change. For example, 50 set to 45 sends −5.
-			int cv = value - diamond;
+			int change = value - diamond;
 			diamond = value;
 			if (diamondRefreshEvent != null)
 			{
-				diamondRefreshEvent(cv);
+				diamondRefreshEvent(change);
 			}
 			WriteToProtobuf();
 		}

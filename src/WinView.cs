@@ -33,10 +33,10 @@ public class WinView : BaseView
         string progress = StrategyGameData.Instance.profile.MainMissionProgress;
         // Both ids must parse as integers or int.Parse throws before any progress is written.
         int intProgress = int.Parse(progress);
-        int currentStageId = int.Parse(StrategyGameData.Instance.currentStageId);
+        int intStageId = int.Parse(StrategyGameData.Instance.currentStageId);
         // Progress only moves when the won stage is the furthest unlocked one; replaying an
         // earlier stage changes nothing.
-        if (currentStageId == intProgress)
+        if (intStageId == intProgress)
         {
             // A next id of "-1" marks the last stage: progress stays on it and the clearance flag
             // is set instead.
