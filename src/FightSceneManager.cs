@@ -171,7 +171,7 @@ public class FightSceneManager : MonoBehaviour
         // 1.
         characterLoader.PlayerTeamList.Add(playerBase);
         characterLoader.OpponentTeamList.Add(enemyBase);
-        var player = characterLoader.GeneratePlayer(new Vector3(-3.4f, -1.8f, 0));
+        var player = characterLoader.GeneratePlayer(new Vector3(-3.4f, Character.GROUND_Y, 0));
         this.Player = player;
         StartCameraMove(player.transform);
         Singleton<UIManager>.Instance.Init();

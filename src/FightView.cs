@@ -13,9 +13,9 @@ public class FightView : BaseView
 {
     public static FightView Instance;
 
-    UnityEngine.UI.Button pauseBtn;
-    UnityEngine.UI.Button moveLeftBtn;
-    UnityEngine.UI.Button moveRightBtn;
+    Button pauseBtn;
+    Button moveLeftBtn;
+    Button moveRightBtn;
 
     [HideInInspector]
     public List<string> fightCandidateList;
@@ -80,22 +80,22 @@ public class FightView : BaseView
     /// </summary>
     public override void InitOnce()
     {
-        parentTran = base.transform.Find("box_combat").transform;
+        parentTran = transform.Find("box_combat");
 
-        pauseBtn = base.transform.Find("Button_stop").GetComponent<UnityEngine.UI.Button>();
-        moveLeftBtn = base.transform.Find("left_move").GetComponent<UnityEngine.UI.Button>();
-        moveRightBtn = base.transform.Find("right_move").GetComponent<UnityEngine.UI.Button>();
-        leftMoveCollider = base.transform.Find("left_move/Collider").GetComponent<CircleCollider2D>();
-        rightMoveCollider = base.transform.Find("right_move/Collider").GetComponent<CircleCollider2D>();
+        pauseBtn = transform.Find("Button_stop").GetComponent<Button>();
+        moveLeftBtn = transform.Find("left_move").GetComponent<Button>();
+        moveRightBtn = transform.Find("right_move").GetComponent<Button>();
+        leftMoveCollider = transform.Find("left_move/Collider").GetComponent<CircleCollider2D>();
+        rightMoveCollider = transform.Find("right_move/Collider").GetComponent<CircleCollider2D>();
 
-        normalObj = base.transform.Find("normal").gameObject;
-        endlessObj = base.transform.Find("endless").gameObject;
+        normalObj = transform.Find("normal").gameObject;
+        endlessObj = transform.Find("endless").gameObject;
 
-        energyText = base.transform.Find("normal/box_energy/Text").GetComponent<Text>();
-        endlessEnergyText = base.transform.Find("endless/box_energy/Text").GetComponent<Text>();
-        endlessGoldText = base.transform.Find("endless/box_gold/Text").GetComponent<Text>();
-        endlessDiamondText = base.transform.Find("endless/box_diamond/Text").GetComponent<Text>();
-        endlessKillEnemyCount = base.transform.Find("endless/killEnemyCount").GetComponent<Text>();
+        energyText = transform.Find("normal/box_energy/Text").GetComponent<Text>();
+        endlessEnergyText = transform.Find("endless/box_energy/Text").GetComponent<Text>();
+        endlessGoldText = transform.Find("endless/box_gold/Text").GetComponent<Text>();
+        endlessDiamondText = transform.Find("endless/box_diamond/Text").GetComponent<Text>();
+        endlessKillEnemyCount = transform.Find("endless/killEnemyCount").GetComponent<Text>();
 
         pauseBtn.onClick.AddListener(OnClickButtonPause);
     }

@@ -74,8 +74,7 @@ public class FightViewTest : BaseView
         // slider 1 shows 0.05.
         for (int i = 0; i < groundSliders.Length; i++)
         {
-            t = value + i * 0.1f - (int)(value + i * 0.1f);
-            groundSliders[i].value = t;
+            groundSliders[i].value = value + i * 0.1f - (int)(value + i * 0.1f);
         }
     }
     /// <summary>
@@ -203,7 +202,6 @@ public class FightViewTest : BaseView
     }
 
     float value;
-    float t;
     private void OnGUI()
     {
 		GUI.Label(new Rect(0, 0, 200, 100), Application.targetFrameRate + "");

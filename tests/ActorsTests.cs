@@ -59,7 +59,7 @@ public class ActorsTests : GameTest
         enemyBase.GetComponent<BloodPanel>().Init(enemyBase, enemyBase.MaxBlood, enemyBase.MaxBlood);
         loader.PlayerTeamList.Add(playerBase);
         loader.OpponentTeamList.Add(enemyBase);
-        hero = loader.GeneratePlayer(new Vector3(-3.4f, -1.8f, 0));
+        hero = loader.GeneratePlayer(new Vector3(-3.4f, Character.GROUND_Y, 0));
         loader.StartCoroutine(loader.CallOpponent());
         EngineHost.Step();
     }

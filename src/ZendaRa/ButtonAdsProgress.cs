@@ -48,8 +48,7 @@ namespace ZendaRa
                 }
                 if (progressText != null)
                 {
-                    // The cost is printed as a float, so a cost of 5 shows as "2/5".
-                    progressText.text = finished + "/" + (float)zendaRaObject.adsNeed;
+                    progressText.text = finished + "/" + zendaRaObject.adsNeed;
                 }
             }
             else
@@ -61,7 +60,7 @@ namespace ZendaRa
                 }
                 if (progressText != null)
                 {
-                    progressText.text = finished + "/" + (float)zendaRaObject.adsNeed;
+                    progressText.text = finished + "/" + zendaRaObject.adsNeed;
                 }
             }
         

@@ -103,7 +103,7 @@ namespace ZendaRa.StrategyGameKit
                 // so the character slows to reach the peak exactly.
                 if(character.Velocity.y > 0 && (expectedJumpPeak - character.transform.position.y) > 0)
                 {
-                    float newSpeedY = (float)Mathf.Sqrt(-2*(expectedJumpPeak - character.transform.position.y) * character.Gravity);
+                    float newSpeedY = Mathf.Sqrt(-2*(expectedJumpPeak - character.transform.position.y) * character.Gravity);
                     // The step is kept at least 0.001 units per frame, so the rise never stalls
                     // just below the peak.
                     if (newSpeedY * TimeManager.FrameTime < 0.001f)
