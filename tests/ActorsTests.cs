@@ -8,7 +8,7 @@ using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
 /// <summary>
-/// Issue 5: the fight's actors, in a fight set up as FightSceneManager.Init sets one up.
+/// The fight's actors, in a fight set up as FightSceneManager.Init sets one up.
 /// </summary>
 public class ActorsTests : GameTest
 {
