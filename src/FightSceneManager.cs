@@ -15,7 +15,7 @@ public class FightSceneManager : MonoBehaviour
     public int EndlessTotalFuck { get; set; }
 
     private const float START_DELAY_TIME = 0;         //开始之前停顿几秒再召唤敌方
-    private const float NEXT_WAVE_WAIT_TIME = 4;      //下一波间隔时间
+    public const float NEXT_WAVE_WAIT_TIME = 4;      //下一波间隔时间
     /// <summary>
     /// Used only by FightDelay.
     /// </summary>

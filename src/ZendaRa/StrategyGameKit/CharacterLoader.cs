@@ -13,7 +13,6 @@ namespace ZendaRa.StrategyGameKit
         public static CharacterLoader Instance;
 
         private const string HERO_ID = "1";
-        private const float NEXT_WAVE_WAIT_TIME = 4;      //下一波间隔时间
 
         public Vector3[] groundBornPosition;
         public Vector3[] skyBornPosition;
@@ -69,7 +68,7 @@ namespace ZendaRa.StrategyGameKit
         }
 
         /// <summary>
-        /// 一波接一波召唤敌人: 上一波全部死亡后等待 NEXT_WAVE_WAIT_TIME 再召唤下一波；无尽模式循环召唤。
+        /// 一波接一波召唤敌人: 上一波全部死亡后等待 FightSceneManager.NEXT_WAVE_WAIT_TIME 再召唤下一波；无尽模式循环召唤。
         /// </summary>
         public IEnumerator CallOpponent()
         {
@@ -90,7 +89,7 @@ namespace ZendaRa.StrategyGameKit
                 }
                 while (fight == fightCount && OpponentTeamList.Count > 1)
                     yield return null;
-                yield return new WaitForSeconds(NEXT_WAVE_WAIT_TIME);
+                yield return new WaitForSeconds(FightSceneManager.NEXT_WAVE_WAIT_TIME);
                 if (fight != fightCount)
                     yield break;
             }
